@@ -1,0 +1,11 @@
+using UnityEngine;
+using DG.Tweening;
+
+public class DOScale : MonoBehaviour
+{
+
+    void OnEnable()
+    {
+        this.transform.DOScale(new Vector3(1.15f, 1.15f, 1.15f), 1.0f).SetLoops(-1, LoopType.Yoyo);
+    }
+}
