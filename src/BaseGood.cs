@@ -2,7 +2,6 @@
  * Base data for a shop item, holding its id, type, icon, price and level cap. UseGood and AddGood
  * are virtual and empty here, so derived goods supply the behaviour.
  */
-using GMGSDK;
 using UnityEngine;
 
 public class BaseGood 

@@ -1,4 +1,3 @@
-using GGMiniGameSDK;
 using System.Collections.Generic;
 using UnityEngine;
 

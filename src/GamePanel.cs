@@ -4,7 +4,6 @@ using UnityEngine.UI;
 using System;
 using DG.Tweening;
 using System.Collections.Generic;
-using Kernel.YMethod;
 
 public class GamePanel : MonoBehaviour
 {

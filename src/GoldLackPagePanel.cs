@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GMGSDK;
 
 
 public class GoldLackPagePanel : MonoBehaviour
@@ -67,7 +66,7 @@ public class GoldLackPagePanel : MonoBehaviour
         }
         else
         {
-            GMGSDK.GMGSDK.ShowAdAndVideo(DataManager.Instance.ADPos,
+            GMGSDK.ShowAdAndVideo(DataManager.Instance.ADPos,
              (result, adType, code, cdTime) =>
              {
                  if (result)

@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GMGSDK;
 using System.Collections;
 /// <summary>
 /// 失败界面逻辑脚本
@@ -64,7 +63,7 @@ public class LostPanel : MonoBehaviour
         totalScore.text = score + "";
 
         //上报游戏结束日志
-        GMGSDK.GMGSDK.SendGameOverLog(false, DataManager.Instance.revieveCount, 1000, score, 20);
+        GMGSDK.SendGameOverLog(false, DataManager.Instance.revieveCount, 1000, score, 20);
         for (int i = 0; i < gunTui.Length; i++)
         {
             if (gunTui[i].id == DataManager.Instance.curSelectChapterI)

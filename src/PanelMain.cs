@@ -3,7 +3,6 @@
 /// </summary>
 using UnityEngine;
 using UnityEngine.UI;
-using GMGSDK;
 public class PanelMain : MonoBehaviour
 {
     public Text Uid;          //用户ID

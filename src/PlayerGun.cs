@@ -1,6 +1,4 @@
-using TDTank;
 using UnityEngine;
-using UnityEngine.Rendering.PostProcessing;
 
 public class PlayerGun : MonoBehaviour
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GMGSDK;
 
 
 public class RelivePanel : MonoBehaviour {
@@ -139,7 +138,7 @@ public class RelivePanel : MonoBehaviour {
         }
         else
         { 
-            GMGSDK.GMGSDK.ShowAdAndVideo(DataManager.Instance.ADPos, (result, adType, code, cdTime) =>
+            GMGSDK.ShowAdAndVideo(DataManager.Instance.ADPos, (result, adType, code, cdTime) =>
             {
                 if (result)
                 {

@@ -1,4 +1,3 @@
-using GMGSDK;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -32,7 +31,7 @@ public class ShopItem : MonoBehaviour {
                         DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.JinBi20000);
                         UIManager.mInstance.OpenUI(EnumUIType.AwardPagePanel);
                         DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
-                        GMGSDK.GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
+                        GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
                     }
                 });
                 break;
@@ -45,7 +44,7 @@ public class ShopItem : MonoBehaviour {
                         DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.JinBi65000);
                         UIManager.mInstance.OpenUI(EnumUIType.AwardPagePanel);
                         DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
-                        GMGSDK.GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
+                        GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
                     }
                 });
                 break;
@@ -58,7 +57,7 @@ public class ShopItem : MonoBehaviour {
                         DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.JinBi150000);
                         UIManager.mInstance.OpenUI(EnumUIType.AwardPagePanel);
                         DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
-                        GMGSDK.GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
+                        GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
                     }
                 });
                 break;
@@ -71,7 +70,7 @@ public class ShopItem : MonoBehaviour {
                         DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.ZuanShi165);
                         UIManager.mInstance.OpenUI(EnumUIType.AwardPagePanel);
                         DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
-                        GMGSDK.GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
+                        GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
                     }
                 });
                 break;
@@ -84,7 +83,7 @@ public class ShopItem : MonoBehaviour {
                         DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.ZuanShi715);
                         UIManager.mInstance.OpenUI(EnumUIType.AwardPagePanel);
                         DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
-                        GMGSDK.GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
+                        GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
                     }
                 });
                 break;
@@ -97,7 +96,7 @@ public class ShopItem : MonoBehaviour {
                         DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.Zuanshi1500);
                         UIManager.mInstance.OpenUI(EnumUIType.AwardPagePanel);
                         DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
-                        GMGSDK.GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
+                        GMGSDK.SendConsumeLog(true, 100, 1, 100, 2);
                     }
                 });
                 break;

@@ -3,7 +3,6 @@
  * normal scale returns only once every pause has been matched by a resume.
  */
 using UnityEngine;
-using GMGSDK;
 
 public static class TimeScale
 {

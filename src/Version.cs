@@ -8,7 +8,6 @@
 using UnityEngine;
 using System;
 using DG.Tweening;
-using GMGSDK;  // 引入 SDK
 public class Version :Singleton<Version>{
 	public EnumUIType curUIType;
 	private string uiName;

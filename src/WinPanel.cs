@@ -381,10 +381,10 @@ public class WinPanel : MonoBehaviour {
 			Singleton<UIManager>.mInstance.OpenUI(EnumUIType.TextPanel);	
 			StartCoroutine (WaitForTimeClossTextPanel ());
 		}else {
-			GMGSDK.ShowAdAndVideo (DataManager.Instance.ADPos, (bool result, GMGSDK.PushType adType, GMGSDK.AdPlayResultCode code, int cdTime) => {   
+			GMGSDK.ShowAdAndVideo (DataManager.Instance.ADPos, (bool result, PushType adType, AdPlayResultCode code, int cdTime) => {   
 				if (result) {
 					// 弹出了广告
-					if(code == GMGSDK.AdPlayResultCode.Play) {
+					if(code == AdPlayResultCode.Play) {
 					}
 					Debug.Log ("广告cg");
 					textMess.text = "Congratulations! Double reward";
@@ -399,7 +399,7 @@ public class WinPanel : MonoBehaviour {
 					string str = ticks.ToString ();
 					DataManager.Instance.SetLastWatchTimeInWin (str);
 				} else {
-					if (adType == GMGSDK.PushType.Vedio && cdTime > 0) {                // 显示游戏 - 视频广告 - 间隔时间相关操作
+					if (adType == PushType.Vedio && cdTime > 0) {                // 显示游戏 - 视频广告 - 间隔时间相关操作
 						textMess.text =("Watch too dense video, please try again in" + cdTime+" seconds ");
 						textMess.gameObject.SetActive (true);
 					}
