@@ -93,7 +93,8 @@ public enum EnemyState
     Roll,
     Destroy,
     Provaction,
-    ComeInState
+    ComeInState,
+    Relax
 }
 
 /// <summary>
@@ -225,6 +226,16 @@ public enum GunType
 	AR,
 	SG,
 	HG,
+	Sword = 0,
+	Shotgun = 1,
+	AK47 = 3,
+	TwoGun = 4,
+	CaptureGun = 5,
+	Sickle = 7,
+	Sicker = 8,
+	KnifeGun = 9,
+	SmallGrenade = 10,
+	Grenade = 11,
 }
 
 public enum GunState
@@ -392,7 +403,7 @@ public enum PromotionPos
 
 public enum PromotionType
 {
-    ICON,      //是Icon
+    Icon,      //是Icon
     Banner     //是Banner
 }
 

@@ -6,35 +6,17 @@ public class EventProperty
 {
     public EventType eventType;
 
-    [VisibilityWithEnum("eventType", true, (int)EventType.EventRotate)]
+    [VisibilityWithEnum("eventType", true, (int)EventType.CameraRotate)]
     public Vector3 rotateGoal;
 
-    [VisibilityWithEnum("eventType", true, (int)EventType.EventRotate)]
+    [VisibilityWithEnum("eventType", true, (int)EventType.CameraRotate)]
     public float rotateTm;
 
-    [VisibilityWithEnum("eventType", true, (int)EventType.EventMinusBlood)]
+    [VisibilityWithEnum("eventType", true, (int)EventType.CreatEnemy)]
     public EnemyCreat enemyCreatTf;
-    [VisibilityWithEnum("eventType", false, (int)EventType.EventNone)]
+    [VisibilityWithEnum("eventType", false, (int)EventType.Stop)]
     public float nextTm;
     public EnemyCreat[] unlockEnemyCreats;
-}
-
-public enum EventEnemyType
-{
-    EventNormal,
-    EventChangeState,
-    EventNone,
-}
-
-public enum EventType
-{
-    EventRotate,     //摄像机旋转
-    EventCreatEnemy,
-    EventMinusBlood,
-    EventBoss,     //Boss出现
-    EventNone,   //无操作
-    EventEnemyBack,   //敌人回退
-
 }
 
 [System.Serializable]
@@ -42,14 +24,14 @@ public class EventEnemyProperty
 {
     public EventEnemyType eventType;
 
-    [VisibilityWithEnum("eventType", true, (int)EventEnemyType.EventChangeState)]
+    [VisibilityWithEnum("eventType", true, (int)EventEnemyType.ChangeState)]
     public EnemyState enemyState;
 
     [VisibilityWithEnum("enemyState", true, (int)EnemyState.ComeInState,
         (int)EnemyState.Relax)]
     public int specialI;
 
-    [VisibilityWithEnum("eventType", false, (int)EventEnemyType.EventNone)]
+    [VisibilityWithEnum("eventType", false, (int)EventEnemyType.Stop)]
     public float nextTm;
 
 }

@@ -30,12 +30,13 @@ namespace UnityEngine
         public static bool QuitRequested { get; internal set; }
 
         /// <summary>
-        /// Starts a fresh run: destroys every object, sets time and input back to zero, reloads
-        /// PlayerPrefs from disk and sets the static fields of the given assemblies back to their
-        /// initial values, as a new start of the program would.
+        /// Starts a fresh run: saves PlayerPrefs, destroys every object, sets time and input back to
+        /// zero, reloads PlayerPrefs from disk and sets the static fields of the given assemblies
+        /// back to their initial values, as a new start of the program would.
         /// </summary>
         public static void Reset(params Assembly[] reload)
         {
+            PlayerPrefs.Flush();
             foreach (GameObject go in roots.ToArray()) Kill(go, false);
             roots.Clear(); behaviours.Clear(); pendingStart.Clear(); routines.Clear(); pendingDestroy.Clear();
             Scenes.Clear(); Log.Clear();

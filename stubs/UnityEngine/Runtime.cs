@@ -142,7 +142,11 @@ namespace UnityEngine
     {
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
         public static void LogError(object message) { Write("Error: " + message); }
-        public static void LogException(Exception e) { Write("Exception: " + e.GetType().Name + ": " + e.Message + Environment.NewLine + e.StackTrace); }
+        public static void LogException(Exception e)
+        {
+            var game = (e.StackTrace ?? "").Split('\n').Where(l => !l.TrimStart().StartsWith("at System."));
+            Write("Exception: " + e.GetType().Name + ": " + e.Message + Environment.NewLine + string.Join("\n", game).TrimEnd());
+        }
 
         static void Write(string line)
         {

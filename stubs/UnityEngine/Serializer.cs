@@ -4,9 +4,9 @@
 // Data file: one JSON object per GameObject. "active", "tag" and "layer" set the object;
 // "children" holds the child objects by name; every other key names a component (the game's own
 // or the engine's) with its field values. A field that holds a GameObject or component takes the
-// path of an object inside the prefab ("" is the root); art takes a name; an array of such
-// references may be given as a count. A reference left out becomes a blank child named like the
-// field; null leaves it empty.
+// path of an object inside the prefab ("" is the root; missing objects on the path are added);
+// art takes a name; an array of such references may be given as a count. A reference left out
+// becomes the child named like the field (added blank if there is none); null leaves it empty.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -236,12 +236,17 @@ namespace UnityEngine
 
         static float[] Floats(JsonElement v) { return v.EnumerateArray().Select(x => x.GetSingle()).ToArray(); }
 
+        /// <summary>The object at that path inside the prefab; missing objects on the way are added blank.</summary>
         static GameObject Resolve(GameObject root, string path)
         {
-            if (string.IsNullOrEmpty(path)) return root;
-            Transform t = root.transform.Find(path);
-            if (t == null) throw new InvalidDataException("No object " + path + " in " + root.name);
-            return t.gameObject;
+            GameObject go = root;
+            if (string.IsNullOrEmpty(path)) return go;
+            foreach (string part in path.Split('/'))
+            {
+                Transform t = go.transform.Find(part);
+                go = t != null ? t.gameObject : Child(go, part);
+            }
+            return go;
         }
 
         static Type Concrete(Type t)
@@ -282,9 +287,10 @@ namespace UnityEngine
             if (!IsSceneRef(t)) return Blank(t, name);
             Type c = Concrete(t);
             if (c.IsAbstract) return null;
-            GameObject child = Child(owner, name);
+            Transform existing = owner.transform.Find(name);
+            GameObject child = existing != null ? existing.gameObject : Child(owner, name);
             if (t == typeof(GameObject)) return child;
-            Component comp = Host.AddComponent(child, c, false);
+            Component comp = child.GetComponent(t) ?? Host.AddComponent(child, c, false);
             foreach (Component x in child.components.ToArray())
                 if (!(x is Transform)) Blanks(x, child, new Build { root = child }, new HashSet<object>());
             return comp;

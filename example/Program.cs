@@ -1,0 +1,113 @@
+// Does Unity's part for the game: builds the first scene, builds each scene's objects when it
+// loads (from the data files under Resources/Scenes/<scene>/), runs frames and reads commands.
+//
+//   dotnet run --project example            the game
+//   dotnet run --project example -- --sdk   the SDK demo screen
+//
+// Commands: click PATH | drag PATH DX DY | key KEYCODE | wait SECONDS | show | quit
+// PATH is the end of an active object's hierarchy path, e.g. GunStorePagePanel/backBtn.
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        Boot(args.Contains("--sdk") ? "Testing" : "Start");
+        Host.Wait(3f);
+        string line;
+        while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            string output = Run(line);
+            if (output.Length > 0) Console.Write(output);
+        }
+        return 0;
+    }
+
+    /// <summary>A fresh start: every scene is registered, the first one loads.</summary>
+    public static void Boot(string firstScene)
+    {
+        Host.Reset(typeof(GameManager).Assembly, typeof(DG.Tweening.DOTween).Assembly, typeof(GMGSDK).Assembly);
+        foreach (string dir in Directory.GetDirectories(Path.Combine(Host.ResourcesPath, "Scenes")))
+        {
+            string scene = Path.GetFileName(dir);
+            Host.Scenes[scene] = () => BuildScene(scene);
+        }
+        SceneManager.LoadScene(firstScene);
+        Host.Frame();
+    }
+
+    static void BuildScene(string scene)
+    {
+        foreach (string file in Directory.GetFiles(Path.Combine(Host.ResourcesPath, "Scenes", scene), "*.json").OrderBy(f => f, StringComparer.Ordinal))
+        {
+            string name = Path.GetFileNameWithoutExtension(file);
+            var go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Scenes/" + scene + "/" + name));
+            go.name = name;
+        }
+    }
+
+    /// <summary>Runs one command and returns what it prints besides the game's log.</summary>
+    public static string Run(string line)
+    {
+        string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return "";
+        GameObject target;
+        switch (words[0])
+        {
+            case "click":
+                if (words.Length < 2) return "usage: click PATH\n";
+                target = Host.Find(words[1]);
+                if (target == null) return "no active object " + words[1] + "\n";
+                Host.Click(target);
+                Host.Frames(9);
+                return "";
+            case "drag":
+                float dx, dy;
+                if (words.Length < 4 || !float.TryParse(words[2], out dx) || !float.TryParse(words[3], out dy)) return "usage: drag PATH DX DY\n";
+                target = Host.Find(words[1]);
+                if (target == null) return "no active object " + words[1] + "\n";
+                Host.Drag(target, dx, dy);
+                return "";
+            case "key":
+                KeyCode key;
+                if (words.Length < 2 || !Enum.TryParse(words[1], true, out key)) return "usage: key KEYCODE (e.g. Escape)\n";
+                Host.Key(key);
+                Host.Frames(9);
+                return "";
+            case "wait":
+                float seconds;
+                if (words.Length < 2 || !float.TryParse(words[1], out seconds)) return "usage: wait SECONDS\n";
+                Host.Wait(seconds);
+                return "";
+            case "show":
+                return Show();
+            case "quit":
+                Application.Quit();
+                return "";
+            default:
+                return "commands: click PATH | drag PATH DX DY | key KEYCODE | wait SECONDS | show | quit\n";
+        }
+    }
+
+    /// <summary>The open screens and the texts they show.</summary>
+    public static string Show()
+    {
+        var sb = new StringBuilder();
+        GameObject root = Host.Roots().FirstOrDefault(r => r.name == "UIRoot");
+        if (root == null) return "no screen open\n";
+        foreach (Transform panel in root.transform)
+        {
+            if (!panel.gameObject.activeInHierarchy) continue;
+            sb.AppendLine("[" + panel.name + "]");
+            foreach (Text text in panel.GetComponentsInChildren<Text>())
+                if (text.text.Length > 0) sb.AppendLine("  " + Host.PathOf(text.transform).Substring(Host.PathOf(panel).Length + 1) + ": " + text.text);
+        }
+        return sb.ToString();
+    }
+}
