@@ -106,8 +106,12 @@ public static class Program
             if (!panel.gameObject.activeInHierarchy) continue;
             sb.AppendLine("[" + panel.name + "]");
             foreach (Text text in panel.GetComponentsInChildren<Text>())
-                if (text.text.Length > 0) sb.AppendLine("  " + Host.PathOf(text.transform).Substring(Host.PathOf(panel).Length + 1) + ": " + text.text);
+                if (text.text.Length > 0) sb.AppendLine("  " + Inside(panel, text.transform) + ": " + text.text);
+            var buttons = panel.GetComponentsInChildren<Button>().Select(b => Inside(panel, b.transform)).ToList();
+            if (buttons.Count > 0) sb.AppendLine("  buttons: " + string.Join(" ", buttons));
         }
         return sb.ToString();
     }
+
+    static string Inside(Transform panel, Transform t) { return Host.PathOf(t).Substring(Host.PathOf(panel).Length + 1); }
 }
