@@ -106,7 +106,7 @@ public static class Program
             if (!panel.gameObject.activeInHierarchy) continue;
             sb.AppendLine("[" + panel.name + "]");
             foreach (Text text in panel.GetComponentsInChildren<Text>())
-                if (text.text.Length > 0) sb.AppendLine("  " + Inside(panel, text.transform) + ": " + text.text);
+                if (!string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + Inside(panel, text.transform) + ": " + text.text);
             var buttons = panel.GetComponentsInChildren<Button>().Select(b => Inside(panel, b.transform)).ToList();
             if (buttons.Count > 0) sb.AppendLine("  buttons: " + string.Join(" ", buttons));
         }

@@ -36,6 +36,7 @@ public class GoldAndDiamondShopPanel : MonoBehaviour
         Transform showTopTransform = UIManager.Instance.GetUIObject(EnumUIType.Top).transform.Find("StoreBtn");
         Transform roleHeadTransform = UIManager.Instance.GetUIObject(EnumUIType.Top).transform.Find("RoleHeadAndLV");
         roleHeadTransform.gameObject.SetActive(true);
+        showTopTransform.gameObject.SetActive(true);
     }
     public void SetShowInit()
     {

@@ -79,6 +79,7 @@ public class GunStorePagePanel : MonoBehaviour {
         OpenOrCloseGunsPage(0);
         Transform roleHead = UIManager.mInstance.GetUIObject(EnumUIType.Top).transform.Find("RoleHeadAndLV");
         roleHead.gameObject.SetActive(true);
+        UIManager.mInstance.GetUIObject(EnumUIType.Top).transform.Find("StoreBtn").gameObject.SetActive(true);
         UIManager.mInstance.OpenUI(EnumUIType.Underframe);
     }
 

@@ -26,11 +26,12 @@ public abstract class GameTest : IDisposable
         Host.Wait(3f);
     }
 
-    /// <summary>A player who has finished the tutorial and seen the sign-in.</summary>
+    /// <summary>A player who has finished the tutorial and signed in today.</summary>
     protected static void SkipTutorial()
     {
         DataManager.Instance.teacherStep = 17;
         DataManager.Instance.isShowSevenSign = 1;
+        PlayerPrefs.SetString("FirstSignTime", DateTime.Now.Ticks.ToString());
     }
 
     protected static GameObject Find(string path)

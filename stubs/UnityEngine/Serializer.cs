@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: serialized values. Prefabs are blank placeholders whose values come
 // from a data file beside them (path.json); Instantiate copies serialized values as Unity does.
 //
-// Data file: one JSON object per GameObject. "active", "tag" and "layer" set the object;
+// Data file: one JSON object per GameObject. "active", "tag", "layer" and "position" (local) set the object;
 // "children" holds the child objects by name; every other key names a component (the game's own
 // or the engine's) with its field values. A field that holds a GameObject or component takes the
 // path of an object inside the prefab ("" is the root; missing objects on the path are added);
@@ -147,6 +147,7 @@ namespace UnityEngine
                 switch (p.Name)
                 {
                     case "active": go.m_ActiveSelf = p.Value.GetBoolean(); break;
+                    case "position": go.m_Transform.m_LocalPosition = (Vector3)Value(typeof(Vector3), p.Value, go, b); break;
                     case "tag": go.tag = p.Value.GetString(); break;
                     case "layer": go.layer = p.Value.ValueKind == JsonValueKind.Number ? p.Value.GetInt32() : LayerMask.NameToLayer(p.Value.GetString()); break;
                     case "children":
@@ -231,6 +232,7 @@ namespace UnityEngine
             if (typeof(Object).IsAssignableFrom(t)) return Blank(t, v.GetString());
             object data = New(t);
             SetFields(data, v, owner, b);
+            FillDefaults(data);
             return data;
         }
 
