@@ -119,6 +119,7 @@ public class GunStorePagePanel : MonoBehaviour {
             if (oldGun >= 0) {
                 DataManager.Instance._savePlayers.haveGuns[oldGun].isUse = false;
             }
+            DataManager.Instance._savePlayers.haveGuns[gunId].isUse = true;
             DataManager.Instance._savePlayers.selectGunIs[gunLan] = gunId;
             DataManager.Instance.SetSaveData();
             gunLanObj.SetActive(false);
