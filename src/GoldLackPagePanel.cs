@@ -75,6 +75,7 @@ public class GoldLackPagePanel : MonoBehaviour
                     Singleton<UIManager>.mInstance.CloseUI(EnumUIType.GoldLackPagePanel);
                      DataManager.Instance.uiPanels.Remove(EnumUIType.GoldLackPagePanel);
                      DataManager.Instance.awardtype = AwardType.WatchVideoGetDiamond;
+                     DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.ShopVideoZuanShi);
                      Singleton<UIManager>.mInstance.OpenUI(EnumUIType.AwardPagePanel);//看广告的奖励
                      DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
                  //观看时间的变化

@@ -168,6 +168,7 @@ public class SignInEvent : MonoBehaviour {
                 lights[6].SetActive(false);
                 DataManager.Instance._savePlayers.haveGuns[5].isHave =true;
                 DataManager.Instance.SetSaveData();
+                DataManager.Instance.awardtype = AwardType.GetSkin;
                 DataManager.Instance.gunSkin = gun3;
                 UIManager.mInstance.OpenUI(EnumUIType.AwardPagePanel);
                 DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);

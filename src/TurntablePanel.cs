@@ -112,7 +112,6 @@ public class TurntablePanel : MonoBehaviour {
         {
             if (DataManager.Instance.GetDiamondNum() - payDiamond >= 0) {
                 TurntableEvent.self.PayDiamondStartTurntable();
-                DataManager.Instance.SetDiamondNum(DataManager.Instance.GetDiamondNum() - payDiamond);
             }
             else
             {
