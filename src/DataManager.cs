@@ -65,7 +65,8 @@ public class DataManager : MonoBehaviour
 
     public bool isPaying;
     public bool isShowGuide;
-    public bool isShowLanPag;
+    /// <summary>从顶栏打开枪店时为 true：装备时选择枪栏</summary>
+    public bool isShowLanPag = true;
     public bool isShopClick = true;
     public bool isShowTopAndDown;
     public bool islive;

@@ -79,7 +79,7 @@ public class PanelTutorial : MonoBehaviour {
         // The hand stays hidden until SetShowCurTeach places it.
         handParentRTF.gameObject.SetActive(false);
     }
-    void Ondisable()
+    void OnDisable()
     {
         DataManager.Instance.isShowGuide = false;
     }
