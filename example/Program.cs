@@ -110,7 +110,7 @@ public static class Program
             var buttons = panel.GetComponentsInChildren<Button>().Select(b => Inside(panel, b.transform)).ToList();
             if (buttons.Count > 0) sb.AppendLine("  buttons: " + string.Join(" ", buttons));
         }
-        return sb.ToString();
+        return sb.Length > 0 ? sb.ToString() : "no screen open\n";
     }
 
     static string Inside(Transform panel, Transform t) { return Host.PathOf(t).Substring(Host.PathOf(panel).Length + 1); }

@@ -51,7 +51,7 @@ public class BulletCreat : MonoBehaviour
         curCreatI++;
 
 
-        CameraManager.instance.playerGun.SetBulletNum(false, 1);
+        CameraManager.instance.playerGun.SetBulletNum(false, -1);
     }
 
     private void SetBullet()
