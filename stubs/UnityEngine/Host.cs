@@ -405,20 +405,31 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Sets the static fields of an assembly back to their initial values, as a new start does.</summary>
+    /// <summary>
+    /// Sets the static fields of an assembly back to their initial values, as a new start does:
+    /// the values are read the first time, before the program has run, and put back after that.
+    /// </summary>
     static class StaticReset
     {
+        static readonly Dictionary<Assembly, List<KeyValuePair<FieldInfo, object>>> initial = new Dictionary<Assembly, List<KeyValuePair<FieldInfo, object>>>();
+
         internal static void Run(Assembly a)
         {
+            if (initial.TryGetValue(a, out var values))
+            {
+                foreach (var v in values) v.Key.SetValue(null, v.Value);
+                return;
+            }
+            values = new List<KeyValuePair<FieldInfo, object>>();
             var done = new HashSet<Type>();
             foreach (Type t in a.GetTypes())
-                for (Type x = t; x != null && x.Assembly == a || (x != null && x.IsGenericType && x.Assembly == a); x = x.BaseType)
+                for (Type x = t; x != null && (x.Assembly == a || x.IsGenericType); x = x.BaseType)
                 {
                     if (x.ContainsGenericParameters || !done.Add(x)) continue;
                     foreach (FieldInfo f in x.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                    if (x.TypeInitializer != null) x.TypeInitializer.Invoke(null, null);
+                        if (!f.IsLiteral && !f.IsInitOnly) values.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
                 }
+            initial[a] = values;
         }
     }
 

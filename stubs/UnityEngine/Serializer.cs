@@ -5,7 +5,8 @@
 // "children" holds the child objects by name; every other key names a component (the game's own
 // or the engine's) with its field values. A field that holds a GameObject or component takes the
 // path of an object inside the prefab ("" is the root; missing objects on the path are added);
-// art takes a name; an array of such references may be given as a count. A reference left out
+// "@path" is the prefab at that path under Resources; art takes a name; an array of such
+// references may be given as a count. A reference left out
 // becomes the child named like the field (added blank if there is none); null leaves it empty.
 using System;
 using System.Collections;
@@ -225,7 +226,8 @@ namespace UnityEngine
             }
             if (IsSceneRef(t))
             {
-                GameObject go = Resolve(b.root, v.GetString());
+                string path = v.GetString();
+                GameObject go = path.StartsWith("@") ? Resources.Load<GameObject>(path.Substring(1)) : Resolve(b.root, path);
                 if (t == typeof(GameObject)) return go;
                 return go.GetComponent(t) ?? Host.AddComponent(go, Concrete(t), false);
             }

@@ -45,6 +45,26 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.EventSystems
 {
+    public enum EventTriggerType { PointerDown = 2, PointerUp = 3, PointerClick = 4 }
+
+    /// <summary>Calls the entries set in the data file for the pointer events it receives.</summary>
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
+    {
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public UnityEvent callback = new UnityEvent();
+        }
+
+        public List<Entry> triggers = new List<Entry>();
+
+        void Execute(EventTriggerType id) { foreach (Entry e in triggers) if (e.eventID == id) e.callback.Invoke(); }
+        public void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown); }
+        public void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp); }
+        public void OnPointerClick(PointerEventData eventData) { Execute(EventTriggerType.PointerClick); }
+    }
+
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
