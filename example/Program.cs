@@ -5,8 +5,10 @@
 //   dotnet run --project example -- --sdk   the SDK demo screen
 //
 // Commands: click PATH | drag PATH DX DY | key KEYCODE | wait SECONDS | show | quit
-// PATH is the end of an active object's hierarchy path, e.g. GunStorePagePanel/backBtn.
+// PATH is the end of an active object's hierarchy path, e.g. GunStorePagePanel/backBtn; where
+// several objects have that path, PATH#N picks the N-th.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -62,7 +64,7 @@ public static class Program
         {
             case "click":
                 if (words.Length < 2) return "usage: click PATH\n";
-                target = Host.Find(words[1]);
+                target = Target(words[1]);
                 if (target == null) return "no active object " + words[1] + "\n";
                 Host.Click(target);
                 Host.Frames(9);
@@ -70,7 +72,7 @@ public static class Program
             case "drag":
                 float dx, dy;
                 if (words.Length < 4 || !float.TryParse(words[2], out dx) || !float.TryParse(words[3], out dy)) return "usage: drag PATH DX DY\n";
-                target = Host.Find(words[1]);
+                target = Target(words[1]);
                 if (target == null) return "no active object " + words[1] + "\n";
                 Host.Drag(target, dx, dy);
                 return "";
@@ -95,19 +97,33 @@ public static class Program
         }
     }
 
+    static GameObject Target(string path)
+    {
+        int hash = path.LastIndexOf('#'), n;
+        if (hash > 0 && int.TryParse(path.Substring(hash + 1), out n) && n > 0) return Host.Find(path.Substring(0, hash), n - 1);
+        return Host.Find(path);
+    }
+
     /// <summary>The open screens and the texts they show.</summary>
     public static string Show()
     {
         var sb = new StringBuilder();
         GameObject root = Host.Roots().FirstOrDefault(r => r.name == "UIRoot");
-        if (root == null) return "no screen open\n";
-        foreach (Transform panel in root.transform)
+        var panels = root != null ? root.transform.Cast<Transform>() : Host.Roots().Select(r => r.transform);
+        foreach (Transform panel in panels)
         {
             if (!panel.gameObject.activeInHierarchy) continue;
             sb.AppendLine("[" + panel.name + "]");
             foreach (Text text in panel.GetComponentsInChildren<Text>())
                 if (!string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + Inside(panel, text.transform) + ": " + text.text);
-            var buttons = panel.GetComponentsInChildren<Button>().Select(b => Inside(panel, b.transform)).ToList();
+            var paths = panel.GetComponentsInChildren<Button>().Select(b => Inside(panel, b.transform)).ToList();
+            var seen = new Dictionary<string, int>();
+            var buttons = paths.Select(b =>
+            {
+                int n = seen.TryGetValue(b, out int c) ? c + 1 : 1;
+                seen[b] = n;
+                return paths.Count(x => x == b) > 1 ? b + "#" + n : b;
+            }).ToList();
             if (buttons.Count > 0) sb.AppendLine("  buttons: " + string.Join(" ", buttons));
         }
         return sb.Length > 0 ? sb.ToString() : "no screen open\n";

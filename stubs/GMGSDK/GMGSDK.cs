@@ -100,7 +100,7 @@ public static class GMGSDK
         string list = Path.Combine(AppContext.BaseDirectory, "promotion", "list.txt");
         var games = new List<GameShowData>();
         if (File.Exists(list))
-            foreach (string line in File.ReadAllLines(list).Where(l => l.Contains('|')).Take(count))
+            foreach (string line in File.ReadAllLines(list).Where(l => l.Contains('|') && !l.StartsWith("#")).Take(count))
             {
                 string[] f = line.Split('|');
                 var g = new GameShowData

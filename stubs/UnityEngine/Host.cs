@@ -111,11 +111,14 @@ namespace UnityEngine
             return true;
         }
 
-        /// <summary>The active object whose hierarchy path ends with the given path, e.g. "GunStorePagePanel/backBtn".</summary>
-        public static GameObject Find(string pathEnd)
+        /// <summary>
+        /// The active object whose hierarchy path ends with the given path, e.g.
+        /// "GunStorePagePanel/backBtn"; index picks among several such objects.
+        /// </summary>
+        public static GameObject Find(string pathEnd, int index = 0)
         {
             string want = "/" + pathEnd.Trim('/');
-            return AllSceneObjects().FirstOrDefault(g => g.activeInHierarchy && ("/" + PathOf(g.transform)).EndsWith(want, StringComparison.Ordinal));
+            return AllSceneObjects().Where(g => g.activeInHierarchy && ("/" + PathOf(g.transform)).EndsWith(want, StringComparison.Ordinal)).ElementAtOrDefault(index);
         }
 
         public static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
