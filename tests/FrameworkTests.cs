@@ -69,7 +69,7 @@ public class UIManagerTests : GameTest
         ui.OpenUI(EnumUIType.TaskPanel);
 
         Assert.Same(first, ui.GetUIObject(EnumUIType.TaskPanel));
-        Assert.Single(UnityEngine.Object.FindObjectsOfType<TaskPanel>());
+        Assert.Single(GameObject.Find("UIRoot").GetComponentsInChildren<TaskPanel>());
 
         ui.CloseUI(EnumUIType.TaskPanel);
         ui.CloseUI(EnumUIType.TaskPanel);

@@ -131,7 +131,8 @@ public class ShootingTests : LevelTest
         Assert.True(byHead.isWillDead);
         Assert.Equal(1, DataManager.Instance.HeadKillNum);
 
-        Object.DestroyImmediate(byHead.gameObject);
+        Object.Destroy(byHead.gameObject);
+        Host.Frame();
         Enemy byBody = Spawn<SmallEnemy>("Zombie", new Vector3(0, 0.5f, 10));
         byBody.curHp = 1;
         Host.Wait(0.5f);

@@ -27,7 +27,7 @@ public class PromotionTests : LevelTest
         player.isArriveGoal = true;
         Host.Wait(0.5f);
         Click("WinPanel/gdBtn");
-        Assert.Equal(400, Object.FindObjectOfType<PromotionDetailUI>().img.texture.width);
+        Assert.Equal(400, Find("PromotionManager/PromotionDetailUI").GetComponent<PromotionDetailUI>().img.texture.width);
         Assert.DoesNotContain(Host.Log, l => l.StartsWith("GMGSDK open"));
 
         Click("PromotionDetailUI/openBtn");

@@ -9,11 +9,11 @@ using UnityEngine.UI;
 namespace DG.Tweening
 {
     public enum LoopType { Restart, Yoyo, Incremental }
-    public enum Ease { Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad }
-    public enum RotateMode { Fast, FastBeyond360, WorldAxisAdd, LocalAxisAdd }
-    public enum PathType { Linear, CatmullRom }
-    public enum PathMode { Ignore, Full3D, TopDown2D, Sidescroller2D }
-    [Flags] public enum AxisConstraint { None = 0, X = 2, Y = 4, Z = 8, W = 16 }
+    public enum Ease { Linear = 1, InQuad = 5, OutQuad = 6 }
+    public enum RotateMode { Fast, FastBeyond360 }
+    public enum PathType { Linear }
+    public enum PathMode { Ignore, Full3D }
+    [Flags] public enum AxisConstraint { None = 0, X = 2 }
 
     public class TweenParams
     {
@@ -79,11 +79,7 @@ namespace DG.Tweening
             switch (ease)
             {
                 case Ease.Linear: return t;
-                case Ease.InSine: return 1f - Mathf.Cos(t * Mathf.PI / 2f);
-                case Ease.OutSine: return Mathf.Sin(t * Mathf.PI / 2f);
-                case Ease.InOutSine: return -(Mathf.Cos(Mathf.PI * t) - 1f) / 2f;
                 case Ease.InQuad: return t * t;
-                case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : 1f - 2f * (1f - t) * (1f - t);
                 default: return 1f - (1f - t) * (1f - t);
             }
         }
@@ -241,7 +237,6 @@ namespace DG.Tweening
         {
             return new Tweener(tf, () => tf.localScale, v => tf.localScale = v, s => end, duration);
         }
-        public static Tweener DOScale(this Transform tf, float end, float duration) { return tf.DOScale(new Vector3(end, end, end), duration); }
 
         /// <summary>Fast takes the short way round each axis; the other modes go the whole way given.</summary>
         public static Tweener DOLocalRotate(this Transform tf, Vector3 end, float duration, RotateMode mode = RotateMode.Fast)

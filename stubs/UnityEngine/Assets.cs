@@ -85,17 +85,14 @@ namespace UnityEngine
     /// <summary>Loads a file URL (file://...) or a path from disk; a PNG or JPEG gives a texture of its real size.</summary>
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        public string url { get; }
         public string error { get; }
-        public byte[] bytes { get; }
         public Texture2D texture { get; }
 
         public WWW(string url)
         {
-            this.url = url;
             string path = url != null && url.StartsWith("file://") ? new Uri(url).LocalPath : url;
             if (string.IsNullOrEmpty(path) || !File.Exists(path)) { error = "Couldn't open file " + url; return; }
-            bytes = File.ReadAllBytes(path);
+            byte[] bytes = File.ReadAllBytes(path);
             int w, h;
             if (ImageSize(bytes, out w, out h)) texture = new Texture2D(w, h) { name = Path.GetFileName(path) };
             else error = "Not an image: " + url;
@@ -142,15 +139,11 @@ namespace UnityEngine.SceneManagement
         public string name { get; internal set; }
     }
 
-    public enum LoadSceneMode { Single, Additive }
-
     /// <summary>A load happens at the end of the frame: the old scene's objects go, the new scene's are built.</summary>
     public static class SceneManager
     {
         static Scene active;
-        public static event Action<Scene, LoadSceneMode> sceneLoaded;
-
-        internal static void Reset() { active = new Scene { name = "" }; sceneLoaded = null; }
+        internal static void Reset() { active = new Scene { name = "" }; }
 
         public static Scene GetActiveScene() { return active; }
         public static void LoadScene(string name) { LoadSceneAsync(name); }
@@ -171,7 +164,6 @@ namespace UnityEngine.SceneManagement
             active = new Scene { name = name };
             if (Host.Scenes.TryGetValue(name, out Action build)) build();
             op.isDone = true;
-            sceneLoaded?.Invoke(active, LoadSceneMode.Single);
         }
     }
 }

@@ -71,14 +71,10 @@ namespace UnityEngine
         public void SetBool(string n, bool v) { parameters[n] = v; }
         public void SetInteger(string n, int v) { parameters[n] = v; }
         public void SetFloat(string n, float v) { parameters[n] = v; }
-        public void SetTrigger(string n) { parameters[n] = true; }
-        public bool GetBool(string n) { return parameters.TryGetValue(n, out object v) && v is bool b && b; }
-        public int GetInteger(string n) { return parameters.TryGetValue(n, out object v) && v is int i ? i : 0; }
         public void Play(string stateName, int layer, float normalizedTime)
         {
             state = new AnimatorStateInfo { name = stateName, normalizedTime = normalizedTime };
         }
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return state; }
         void IEngineUpdate.EngineUpdate() { state.normalizedTime += Time.deltaTime * speed; }
     }
@@ -87,7 +83,6 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop, mute;
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = clip != null; }
         public void Stop() { isPlaying = false; }
@@ -97,10 +92,8 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public int sortingOrder;
-        public bool enabled = true;
         public Material material;
     }
-    public class MeshRenderer : Renderer { }
     public class SkinnedMeshRenderer : Renderer { }
 
     public class ParticleSystem : Component

@@ -18,7 +18,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled = true;
-        public bool isTrigger;
         internal virtual bool Raycast(Ray ray, out float distance, out Vector3 normal) { distance = 0; normal = Vector3.zero; return false; }
     }
 
@@ -101,7 +100,7 @@ namespace UnityEngine
     /// <summary>A plain perspective camera over the 960 x 540 screen.</summary>
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
+        const float fieldOfView = 60f;
 
         public Ray ScreenPointToRay(Vector3 pos)
         {

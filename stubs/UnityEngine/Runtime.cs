@@ -107,20 +107,12 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Mouse0 = 323, Mouse1, Mouse2
-    }
+    public enum KeyCode { None = 0, Escape = 27, Space = 32, Q = 113, Mouse0 = 323 }
 
     /// <summary>A pressed key is down in the next frame and released in the frame after.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> queued = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
-        public static Vector3 mousePosition = new Vector3(480, 270, 0);
 
         internal static void Reset() { queued.Clear(); down.Clear(); up.Clear(); }
         internal static void Press(KeyCode k) { queued.Add(k); }
@@ -155,14 +147,13 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { WindowsEditor = 7, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { WindowsEditor = 7, LinuxPlayer = 13 }
 
     public static class Application
     {
         public static bool isEditor { get { return false; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static void Quit() { Debug.Log("Application.Quit"); Host.Quit(); }
-        public static void OpenURL(string url) { Debug.Log("Application.OpenURL " + url); }
     }
 
     public static class Screen
@@ -232,8 +223,6 @@ namespace UnityEngine
         public static float GetFloat(string key, float d) { return values.TryGetValue(key, out object v) && v is float f ? f : d; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string d) { return values.TryGetValue(key, out object v) && v is string s ? s : d; }
-        public static bool HasKey(string key) { return values.ContainsKey(key); }
-        public static void DeleteKey(string key) { if (values.Remove(key)) dirty = true; }
         public static void DeleteAll() { values.Clear(); dirty = true; }
         public static void Save() { Flush(); }
     }
