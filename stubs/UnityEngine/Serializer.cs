@@ -6,8 +6,8 @@
 // or the engine's) with its field values. A field that holds a GameObject or component takes the
 // path of an object inside the prefab ("" is the root; missing objects on the path are added);
 // "@path" is the prefab at that path under Resources; art takes a name; an array of such
-// references may be given as a count. A reference left out
-// becomes the child named like the field (added blank if there is none); null leaves it empty.
+// references may be given as a count. A reference left out becomes the child named like the
+// field (added blank if there is none); null leaves it empty.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -84,23 +84,25 @@ namespace UnityEngine
         {
             Object o;
             if (t == typeof(Texture) || t == typeof(Texture2D)) o = new Texture2D(100, 100);
-            else if (t == typeof(Object)) o = new TextAsset("");
             else o = (Object)Activator.CreateInstance(t, true);
             o.name = name;
             return o;
         }
 
+        static readonly Dictionary<string, Type> typeCache = new Dictionary<string, Type>();
+
         internal static Type FindType(string name)
         {
+            if (typeCache.TryGetValue(name, out Type found)) return found;
             Assembly engine = typeof(Object).Assembly;
             foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies().OrderBy(x => x == engine ? 1 : 0))
             {
                 Type[] types;
                 try { types = a.GetTypes(); } catch (ReflectionTypeLoadException) { continue; }
                 Type t = types.FirstOrDefault(x => x.Name == name && typeof(Component).IsAssignableFrom(x) && !x.IsAbstract && !x.IsGenericType);
-                if (t != null) return t;
+                if (t != null) return typeCache[name] = t;
             }
-            return null;
+            return typeCache[name] = null;
         }
 
         // ---- building a prefab from its data file ----
@@ -195,10 +197,8 @@ namespace UnityEngine
             if (t == typeof(bool)) return v.GetBoolean();
             if (t.IsEnum) return v.ValueKind == JsonValueKind.String ? Enum.Parse(t, v.GetString()) : Enum.ToObject(t, v.GetInt32());
             if (t.IsPrimitive) return Convert.ChangeType(v.GetDouble(), t);
-            if (t == typeof(LayerMask)) return (LayerMask)v.GetInt32();
             if (t == typeof(Vector2)) { float[] a = Floats(v); return new Vector2(a[0], a[1]); }
             if (t == typeof(Vector3)) { float[] a = Floats(v); return new Vector3(a[0], a[1], a.Length > 2 ? a[2] : 0); }
-            if (t == typeof(Quaternion)) { float[] a = Floats(v); return Quaternion.Euler(a[0], a[1], a[2]); }
             if (t == typeof(Color)) { float[] a = Floats(v); return new Color(a[0], a[1], a[2], a.Length > 3 ? a[3] : 1f); }
             if (t == typeof(AnimationCurve))
                 return new AnimationCurve(v.EnumerateArray().Select(k => new Keyframe(k[0].GetSingle(), k[1].GetSingle())).ToArray());
