@@ -13,6 +13,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
@@ -116,7 +117,8 @@ public static class Program
             sb.AppendLine("[" + panel.name + "]");
             foreach (Text text in panel.GetComponentsInChildren<Text>())
                 if (!string.IsNullOrEmpty(text.text)) sb.AppendLine("  " + Inside(panel, text.transform) + ": " + text.text);
-            var paths = panel.GetComponentsInChildren<Button>().Select(b => Inside(panel, b.transform)).ToList();
+            var paths = panel.GetComponentsInChildren<IPointerClickHandler>().Select(b => ((Component)b).transform).Distinct()
+                .Select(t => Inside(panel, t)).ToList();
             var seen = new Dictionary<string, int>();
             var buttons = paths.Select(b =>
             {
