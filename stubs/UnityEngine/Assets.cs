@@ -23,12 +23,7 @@ namespace UnityEngine
     }
     public class Sprite : Object
     {
-        public Rect rect = new Rect(0, 0, 100, 100);
-    }
-    public struct Rect
-    {
-        public float x, y, width, height;
-        public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
+        internal float width = 100, height = 100;
     }
     public class AudioClip : Object
     {

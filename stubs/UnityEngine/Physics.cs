@@ -65,7 +65,7 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
-        public float distance { get; internal set; }
+        internal float distance;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
