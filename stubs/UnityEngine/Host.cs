@@ -132,6 +132,15 @@ namespace UnityEngine
             foreach (GameObject r in roots.ToArray()) Walk(r.transform, list);
             return list;
         }
+
+        /// <summary>An object and everything under it, parents first.</summary>
+        internal static List<GameObject> Subtree(Transform t)
+        {
+            var list = new List<GameObject>();
+            Walk(t, list);
+            return list;
+        }
+
         static void Walk(Transform t, List<GameObject> list)
         {
             if (t.gameObject.destroyed) return;
@@ -249,9 +258,7 @@ namespace UnityEngine
         /// <summary>Brings a new object (and its children) into the scene: Awake and OnEnable where active.</summary>
         internal static void Awaken(Transform t)
         {
-            var all = new List<GameObject>();
-            Walk(t, all);
-            foreach (GameObject go in all)
+            foreach (GameObject go in Subtree(t))
                 foreach (Component c in go.components.ToArray())
                     if (c is Behaviour b && go.activeInHierarchy) Activate(b);
         }
@@ -333,8 +340,7 @@ namespace UnityEngine
         static void Kill(GameObject go, bool messages)
         {
             if (go.destroyed) return;
-            var all = new List<GameObject>();
-            Walk(go.transform, all);
+            List<GameObject> all = Subtree(go.transform);
             if (messages)
             {
                 foreach (GameObject g in all)

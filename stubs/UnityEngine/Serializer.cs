@@ -130,17 +130,10 @@ namespace UnityEngine
                     foreach (var pair in b.values) SetFields(pair.Key, pair.Value, pair.Key.gameObject, b);
                 }
             }
-            foreach (GameObject g in Tree(go))
+            foreach (GameObject g in Host.Subtree(go.transform))
                 foreach (Component c in g.components.ToArray())
                     if (!(c is Transform)) Blanks(c, g, b, new HashSet<object>());
             return go;
-        }
-
-        static List<GameObject> Tree(GameObject go)
-        {
-            var list = new List<GameObject> { go };
-            foreach (Transform c in go.transform.m_Children) list.AddRange(Tree(c.gameObject));
-            return list;
         }
 
         static void Node(GameObject go, JsonElement node, Build b)
@@ -313,7 +306,7 @@ namespace UnityEngine
             foreach (var pair in map.ToList())
                 if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
             clone.name = src.name + "(Clone)";
-            foreach (GameObject g in All(clone)) g.isAsset = false;
+            foreach (GameObject g in Host.Subtree(clone.transform)) g.isAsset = false;
             if (parent != null)
             {
                 clone.m_Transform.m_Parent = parent;
@@ -323,13 +316,6 @@ namespace UnityEngine
             if (pos.HasValue) { clone.transform.position = pos.Value; clone.transform.rotation = rot.Value; }
             Host.Awaken(clone.transform);
             return (Object)map[original];
-        }
-
-        static List<GameObject> All(GameObject go)
-        {
-            var list = new List<GameObject> { go };
-            foreach (Transform c in go.transform.m_Children) list.AddRange(All(c.gameObject));
-            return list;
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<object, object> map)
