@@ -116,10 +116,10 @@ public class DataManager : MonoBehaviour
             gun.gunLevel = PlayerPrefs.GetInt("Gun" + i + "Level", gun.gunLevel);
             gun.mateIndex = PlayerPrefs.GetInt("Gun" + i + "MateIndex", gun.mateIndex);
         }
-        curWatchVideoInUnderfram = GetWatchNum();
-        curTurntableVideoShowCntConfig = GetWatchVideoNumInTurntable();
-        curReliveVideoShowCntConfig = GetReliveWatchVideoNum();
-        curWinVideoShowCntConfig = GetWinWatchVideoNum();
+        GetWatchNum();
+        GetWatchVideoNumInTurntable();
+        GetReliveWatchVideoNum();
+        GetWinWatchVideoNum();
     }
 
     /// <summary>
