@@ -12,6 +12,7 @@ public class ChoiceLevelPanel : MonoBehaviour
     /// </summary>
     public LevelInfo[] levels;
     public TeachStep teachStep;
+    public TeachStep teachStep2;
 
     void Start()
     {
@@ -23,6 +24,10 @@ public class ChoiceLevelPanel : MonoBehaviour
         if (DataManager.Instance.teacherStep == 2)
         {
             DataManager.Instance.OpenGuide(teachStep);
+        }
+        if (DataManager.Instance.teacherStep == 13)
+        {
+            DataManager.Instance.OpenGuide(teachStep2);
         }
     }
 

@@ -168,6 +168,7 @@ public class GunInfo : MonoBehaviour
     }
     public void SetUnclock()
     {
+        GunStorePagePanel.instance.GotoTurnTable();
     }
     public void SetUse()
     {

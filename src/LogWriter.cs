@@ -45,14 +45,17 @@ public class LogWriter
 			        {
 			            case E_LogLevel.DEBUG:
 			            case E_LogLevel.INFO:
+			                Debug.Log(msg);
 			                break;
 
 			            case E_LogLevel.WARNING:
+			                Debug.LogWarning(msg);
 			                break;
 
 			            case E_LogLevel.ERROR:
 			            case E_LogLevel.EXCEPTION:
 			            case E_LogLevel.CRITICAL:
+			                Debug.LogError(msg);
 			                break;
 
 			            default:

@@ -44,7 +44,7 @@ public class SignInEvent : MonoBehaviour {
         {
             days = PlayerPrefs.GetInt("Days");
 
-            for (int i=0;i< days;i++)
+            for (int i=0;i< days && i < shadows.Length;i++)
             {
                 shadows[i].SetActive(true);
                 lights[i].SetActive(false);
@@ -58,7 +58,7 @@ public class SignInEvent : MonoBehaviour {
             Debug.Log("时间没到，还不能签到");
             days = PlayerPrefs.GetInt("Days");
 
-            for (int i = 0; i < days; i++)
+            for (int i = 0; i < days && i < shadows.Length; i++)
             {
                 shadows[i].SetActive(true);
                 lights[i].SetActive(false);

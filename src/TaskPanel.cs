@@ -59,11 +59,17 @@ public class TaskPanel : MonoBehaviour
 
     public void SetAchieved()
     {
-
+        foreach (TaskInit task in GetComponentsInChildren<TaskInit>(true))
+        {
+            task.gameObject.SetActive(task.isFinish);
+        }
     }
 
     public void SetUnachieve()
     {
-
+        foreach (TaskInit task in GetComponentsInChildren<TaskInit>(true))
+        {
+            task.gameObject.SetActive(!task.isFinish);
+        }
     }
 }

@@ -50,6 +50,21 @@ public class DailyRewardTests : GameTest
     }
 
     [Fact]
+    public void AfterTheSeventhDayTheScreenStillOpensAndSavesTheDay()
+    {
+        SignedInDaysAgo(8, 1);
+        Click("SelecetGunPanel/sevensDayBtn");
+        Assert.True(IsOpen(EnumUIType.SevenDaySignInPagePanel));
+        Assert.Equal(9, PlayerPrefs.GetInt("Days"));
+        Assert.True(Array.TrueForAll(UIManager.Instance.GetUIObject(EnumUIType.SevenDaySignInPagePanel).GetComponentInChildren<SignInEvent>().shadows, s => s.activeSelf));
+
+        Key(KeyCode.Escape);
+        Click("SelecetGunPanel/sevensDayBtn");
+        Assert.Equal(9, PlayerPrefs.GetInt("Days"));
+        Assert.DoesNotContain(Host.Log, l => l.StartsWith("Exception"));
+    }
+
+    [Fact]
     public void TheSignInOpensByItselfOnceTheTutorialIsOver()
     {
         Key(KeyCode.Escape);

@@ -46,18 +46,41 @@ public class GunSelectTests : GameTest
     }
 
     [Fact]
-    public void ChangeSwapsTheSlotsAndTheirImages()
+    public void ChangeShowsOnlyWithTwoGunsAndSwapsTheSlots()
     {
         OpenGunSelect();
         var panel = UIManager.Instance.GetUIObject(EnumUIType.SelectGunPanel).GetComponent<SelecetGunPanel>();
-        Assert.Equal("gun0", panel.gunImg1.sprite.name);
         Assert.False(panel.gunImg2.gameObject.activeSelf);
+        Assert.Null(Host.Find("gunImg2/changeBtn"));
 
-        Click("SelecetGunPanel/changeBtn");
+        DataManager.Instance._savePlayers.haveGuns[1].isHave = true;
+        DataManager.Instance._savePlayers.selectGunIs[1] = 1;
+        Host.Frame();
+        Click("SelecetGunPanel/gunImg2/changeBtn");
 
-        Assert.Equal(new[] { -1, 0 }, DataManager.Instance._savePlayers.selectGunIs);
-        Assert.False(panel.gunImg1.gameObject.activeSelf);
+        Assert.Equal(new[] { 1, 0 }, DataManager.Instance._savePlayers.selectGunIs);
+        Assert.Equal("gun1", panel.gunImg1.sprite.name);
         Assert.Equal("gun0", panel.gunImg2.sprite.name);
+    }
+
+    [Fact]
+    public void TheTaskScreenListsFinishedAndUnfinishedTasks()
+    {
+        OpenGunSelect();
+        Click("SelecetGunPanel/taskBtn");
+        Assert.NotNull(Host.Find("TaskPanel/Task2"));
+        Assert.Null(Host.Find("TaskPanel/Task1"));
+
+        Click("TaskPanel/achievedBtn");
+        Assert.Equal("Pass level 1", Find("TaskPanel/Task1").GetComponent<Text>().text);
+        Assert.Null(Host.Find("TaskPanel/Task2"));
+        Assert.Null(Host.Find("TaskPanel/Task3"));
+
+        Click("TaskPanel/unachieveBtn");
+        Assert.NotNull(Host.Find("TaskPanel/Task3"));
+        Assert.Null(Host.Find("TaskPanel/Task1"));
+        Click("TaskPanel/backBtn");
+        Assert.True(IsOpen(EnumUIType.SelectGunPanel));
     }
 
     [Fact]

@@ -77,6 +77,20 @@ public class GunStoreTests : GameTest
     }
 
     [Fact]
+    public void ATurntableGunsLockLeadsToTheTurntable()
+    {
+        Click("TopPanel/StoreBtn");
+        Click("GunStorePagePanel/HGBtn");
+        Click("GunStorePagePanel/GunsPage2/content/Gun10/gunGoldBuyClock");
+
+        Assert.True(IsOpen(EnumUIType.TurntablePanel));
+        Assert.False(IsOpen(EnumUIType.GunStorePagePanel));
+        Assert.False(Gun(10).isHave);
+        Key(KeyCode.Escape);
+        Assert.True(IsOpen(EnumUIType.SelectGunPanel));
+    }
+
+    [Fact]
     public void EquippingPutsTheGunIntoTheChosenSlotAndFreesTheOldOne()
     {
         Gun(1).isHave = true;

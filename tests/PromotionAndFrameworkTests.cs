@@ -104,6 +104,19 @@ public class FrameworkTests : GameTest
     }
 
     [Fact]
+    public void TheLogWriterWritesEachLevelAsItsKindOfLine()
+    {
+        LogWriter writer = new LogWriter();
+        writer.WriteLog("loaded", E_LogLevel.INFO, true);
+        writer.WriteLog("slow", E_LogLevel.WARNING, true);
+        writer.WriteLog("broken", E_LogLevel.CRITICAL, true);
+        writer.WriteLog("hidden", E_LogLevel.ERROR, false);
+
+        Assert.Equal(new[] { "loaded", "Warning: slow", "Error: broken" }, Host.Log.GetRange(Host.Log.Count - 3, 3));
+        Assert.DoesNotContain("Error: hidden", Host.Log);
+    }
+
+    [Fact]
     public void TheSharedBehaviourOutlivesSceneLoadsUntilTheApplicationQuits()
     {
         CoroutineController shared = CoroutineController.mInstance;

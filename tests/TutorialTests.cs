@@ -66,6 +66,20 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
+    public void TheSecondRoundGuidesFromFightToALevel()
+    {
+        Data.teacherStep = 12;
+        OpenGunSelect();
+        Click("PanelTutorial/FightBtn");
+        Assert.Equal(13, Data.teacherStep);
+
+        Click("PanelTutorial/Level1");
+        Assert.Equal(14, Data.teacherStep);
+        Assert.Equal(0, Data.curSelectChapterI);
+        Assert.True(IsOpen(EnumUIType.PanelLoading));
+    }
+
+    [Fact]
     public void TheLastStepsLeadToTheGunUpgrade()
     {
         Data.teacherStep = 15;

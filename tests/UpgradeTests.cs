@@ -73,6 +73,7 @@ public class UpgradeTests : GameTest
         Data.SetDiamondNum(500);
         Click("SelecetGunPanel/arGunBtn");
         Click("GunUpgradePanel/skinBtn");
+        Assert.Null(Host.Find("GunSkinPanel/buyBtn"));
         Click("GunSkinPanel/rightBtn");
         Assert.Equal("80", Find("GunSkinPanel/payNum").GetComponent<Text>().text);
 
@@ -105,6 +106,27 @@ public class UpgradeTests : GameTest
     }
 
     [Fact]
+    public void AnUpgradeTakesOnlyThePriceItShows()
+    {
+        Data.SetGoleNum(0);
+        Data.SetRoleLV(6);
+        Click("SelecetGunPanel/roleUpgrade");
+        Assert.Equal("10", Find("Roleupgrade/PayNum").GetComponent<Text>().text);
+        Click("Roleupgrade/upgradeBtn");
+        Assert.Equal(7, Data.GetRoleLv());
+        Assert.Equal(40, Data.GetDiamondNum());
+
+        Key(KeyCode.Escape);
+        Gun(0).gunLevel = 5;
+        Click("SelecetGunPanel/arGunBtn");
+        Assert.Equal("5", Find("GunUpgradePanel/payNum").GetComponent<Text>().text);
+        Click("GunUpgradePanel/upgradeBtn");
+        Assert.Equal(6, Gun(0).gunLevel);
+        Assert.Equal(35, Data.GetDiamondNum());
+        Assert.Equal(0, Data.GetGoldNum());
+    }
+
+    [Fact]
     public void ARoleUpgradeShortOfGoldOrAtTheTopChangesNothing()
     {
         Data.SetGoleNum(0);
@@ -119,6 +141,7 @@ public class UpgradeTests : GameTest
         Data.SetGoleNum(100000);
         Click("SelecetGunPanel/roleUpgrade");
         Click("Roleupgrade/upgradeBtn");
+        Assert.Null(Host.Find("upLife"));
         Assert.Equal(12, Data.GetRoleLv());
         Assert.Equal(100000, Data.GetGoldNum());
     }

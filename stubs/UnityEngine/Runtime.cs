@@ -133,6 +133,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(message == null ? "Null" : message.ToString()); }
+        public static void LogWarning(object message) { Write("Warning: " + message); }
         public static void LogError(object message) { Write("Error: " + message); }
         public static void LogException(Exception e)
         {
