@@ -73,6 +73,9 @@ public class LevelManager : MonoBehaviour
         isLastEnemyCreat = false;
         curKillEnemyNum = 0;
         curHeadKillNum = 0;
+        DataManager.Instance.HeadKillNum = 0;
+        DataManager.Instance.nomoreKillNum = 0;
+        DataManager.Instance.revieveCount = 0;
         isSetLastEnmyDeadTime = false;
     }
 

@@ -5,11 +5,20 @@ using Xunit;
 
 public class WinTests : LevelTest
 {
-    void Win()
+    /// <summary>A zombie on its last hit point, shot in the head or the body; its death animation ends.</summary>
+    void Kill(bool head)
     {
-        BuildLevel();
-        DataManager.Instance.HeadKillNum = 2;
-        DataManager.Instance.nomoreKillNum = 5;
+        Enemy zombie = Spawn<SmallEnemy>("Zombie", new Vector3(0, head ? 0 : 0.5f, 10));
+        zombie.curHp = 1;
+        Shoot();
+        zombie.YeildDead(true);
+        Host.Wait(0.5f);
+    }
+
+    void Win(int level = 0, int headKills = 2, int bodyKills = 5)
+    {
+        BuildLevel(level);
+        for (int i = 0; i < headKills + bodyKills; i++) Kill(i < headKills);
         LevelManager.instance.isLastEnemyCreatOver = true;
         player.isArriveGoal = true;
         Host.Frames(2);
@@ -36,6 +45,20 @@ public class WinTests : LevelTest
         Assert.False(IsOpen(EnumUIType.WinPanel) || IsOpen(EnumUIType.GamePanel));
         Assert.Equal(new[] { EnumUIType.SelectGunPanel }, DataManager.Instance.uiPanels);
         Assert.True(Player.instance == null);
+    }
+
+    [Fact]
+    public void TheNextLevelShowsOnlyItsOwnKills()
+    {
+        Win();
+        Host.Wait(2f);
+        Click("WinPanel/returnBtn");
+        Host.Wait(4f);
+
+        Win(1, 0, 1);
+        Assert.Equal("0", Find("WinPanel/headKillnum").GetComponent<Text>().text);
+        Assert.Equal("1", Find("WinPanel/nomoreKillnum").GetComponent<Text>().text);
+        Assert.Equal("100", Find("WinPanel/totalScore").GetComponent<Text>().text);
     }
 
     [Fact]

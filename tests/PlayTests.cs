@@ -28,7 +28,8 @@ public abstract class LevelTest : GameTest
     protected void BuildLevel(int level = 0)
     {
         DataManager.Instance.curSelectChapterI = level;
-        GameManager.instance.gamestate = GameState.GameRun;
+        LevelManager.instance.loadGameLevel(level);
+        Host.Wait(4f);
         var rig = new GameObject("CameraManager").AddComponent<CameraManager>();
         rig.tremblingTf = Child(rig.transform, "tremble");
         rig.cameraTf = Child(rig.tremblingTf, "camera");
@@ -322,6 +323,8 @@ public class PlayerTests : LevelTest
     public void HurtTakesHeartsAndDeathTurnsTheCameraToTheRelivePanel()
     {
         BuildLevel();
+        Assert.Equal((int)player.HP, panel.bloodList.Count(heart => heart.activeSelf));
+        Assert.DoesNotContain(panel.boomBloodList, burst => burst.activeSelf);
         player.ReceiveAttack(new AttackParam { damage = 1 });
         Assert.Equal(player.HP - 1, player.curHp);
         Assert.False(panel.bloodList[(int)player.HP - 1].activeSelf);
