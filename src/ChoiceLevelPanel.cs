@@ -65,7 +65,7 @@ public class ChoiceLevelPanel : MonoBehaviour
         {
             SetBack();
         }
-        else if (_params.Length > 0 && levels[(int)_params[0]].isUnclock)
+        else if (levels[(int)_params[0]].isUnclock)
         {
             SetStartLevel((int)_params[0]);
         }

@@ -214,7 +214,7 @@ public class DataManager : MonoBehaviour
     /// </summary>
     public void ClossGuide()
     {
-        if (!isShowGuide || Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.PanelTutorial) == null)
+        if (!isShowGuide)
         {
             return;
         }

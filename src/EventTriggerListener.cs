@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// 控件触屏事件监听：Get 取得或添加监听，SetEventHandle 注册回调，
 /// 事件触发时回调 (控件, 事件参数, 注册时的参数)
 /// </summary>
-public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointerDownHandler, IPointerUpHandler
+public class EventTriggerListener : MonoBehaviour, IPointerClickHandler
 {
     private class TouchHandle
     {
@@ -29,16 +29,6 @@ public class EventTriggerListener : MonoBehaviour, IPointerClickHandler, IPointe
     public void OnPointerClick(PointerEventData eventData)
     {
         OnTouch(EnumTouchEventType.OnClick, eventData);
-    }
-
-    public void OnPointerDown(PointerEventData eventData)
-    {
-        OnTouch(EnumTouchEventType.OnDown, eventData);
-    }
-
-    public void OnPointerUp(PointerEventData eventData)
-    {
-        OnTouch(EnumTouchEventType.OnUp, eventData);
     }
 
     private void OnTouch(EnumTouchEventType type, PointerEventData eventData)

@@ -82,7 +82,7 @@ public class UIManager : Singleton<UIManager>
     public GameObject GetUIObject(EnumUIType uiType)
     {
         GameObject ui;
-        if (openUIs.TryGetValue(uiType, out ui) && ui != null)
+        if (openUIs.TryGetValue(uiType, out ui))
         {
             return ui;
         }

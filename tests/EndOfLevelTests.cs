@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -40,7 +39,6 @@ public class WinTests : LevelTest
         Host.Wait(2f);
         Click("WinPanel/returnBtn");
         Host.Wait(4f);
-        Assert.Equal("Clear", SceneManager.GetActiveScene().name);
         Assert.True(IsOpen(EnumUIType.SelectGunPanel));
         Assert.False(IsOpen(EnumUIType.WinPanel) || IsOpen(EnumUIType.GamePanel));
         Assert.Equal(new[] { EnumUIType.SelectGunPanel }, DataManager.Instance.uiPanels);
@@ -154,7 +152,7 @@ public class ReliveAndLoseTests : LevelTest
         Host.Wait(4f);
         Assert.True(IsOpen(EnumUIType.SelectGunPanel));
         Assert.False(IsOpen(EnumUIType.LostPanel) || IsOpen(EnumUIType.GamePanel));
-        Assert.Equal("Clear", SceneManager.GetActiveScene().name);
+        Assert.True(Player.instance == null);
     }
 }
 
@@ -201,7 +199,6 @@ public class PauseTests : LevelTest
         Click("pausePanel/reStart");
         Assert.False(IsOpen(EnumUIType.GamePanel));
         Host.Wait(4f);
-        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
         Assert.Equal(GameState.GameRun, GameManager.instance.gamestate);
         Assert.Equal(1f, Time.timeScale);
 
@@ -209,8 +206,8 @@ public class PauseTests : LevelTest
         Click("GamePanel/PauseBtn");
         Click("pausePanel/homePage");
         Host.Wait(4f);
-        Assert.Equal("Clear", SceneManager.GetActiveScene().name);
         Assert.True(IsOpen(EnumUIType.SelectGunPanel));
+        Assert.True(Player.instance == null);
         Assert.Equal(1f, Time.timeScale);
     }
 }

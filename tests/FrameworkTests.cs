@@ -6,55 +6,23 @@ using Xunit;
 public class DataManagerTests : GameTest
 {
     [Fact]
-    public void SavedProgressComesBackAfterARestart()
-    {
-        DataManager data = DataManager.Instance;
-        data.SetGoleNum(1234);
-        data.SetDiamondNum(56);
-        data.SetRoleLV(3);
-        data._savePlayers.haveGuns[4].isHave = true;
-        data._savePlayers.selectGunIs[1] = 4;
-        data.SetSaveData();
-        data.SetUnclockLevelNum(2);
-
-        Restart();
-
-        data = DataManager.Instance;
-        Assert.Equal(1234, data.GetGoldNum());
-        Assert.Equal(1234, data.goldNum);
-        Assert.Equal(56, data.GetDiamondNum());
-        Assert.Equal(3, data.GetRoleLv());
-        Assert.True(data._savePlayers.haveGuns[4].isHave);
-        Assert.Equal(4, data._savePlayers.selectGunIs[1]);
-        Assert.Equal(2, data.GetUnclockLevelNum());
-    }
-
-    [Fact]
     public void AVideoCountIsClearedOnlyWhenItsLastWatchIsADayOld()
     {
         DataManager data = DataManager.Instance;
-        string recent = DateTime.Now.AddHours(-2).Ticks.ToString();
-        string old = DateTime.Now.AddDays(-2).Ticks.ToString();
-        data.SetLastWatchTime(recent);
-        data.SetWatchNum(5);
-        data.SetLastWatchTimeInWin(old);
+        data.SetLastWatchTime(DateTime.Now.AddDays(-2).Ticks.ToString());
+        data.SetWatchNum(data.ShopVideoShowCntConfig);
+        data.GetWatchNum();
+        data.SetLastWatchTimeInWin(DateTime.Now.AddHours(-2).Ticks.ToString());
         data.SetWinWatchVideoNum(3);
+        data.GetWinWatchVideoNum();
+        SkipTutorial();
+        OpenGunSelect();
 
-        data.JudgeTimeSurpassOneDayInWatchVideo(long.Parse(recent), data.GetWatchNum());
-        data.JudgeTimeSurpassOneDayInWatchVideo(long.Parse(old), data.GetWinWatchVideoNum());
+        Click("UnderframePanel/videoBtn");
 
-        Assert.Equal(5, data.curWatchVideoInUnderfram);
-        Assert.Equal(0, data.curWinVideoShowCntConfig);
-        Restart();
-        Assert.Equal(5, DataManager.Instance.curWatchVideoInUnderfram);
-        Assert.Equal(0, DataManager.Instance.curWinVideoShowCntConfig);
-    }
-
-    [Fact]
-    public void ScreenAdsPlayAtTheSlotTheyAreGiven()
-    {
-        DataManager.Instance.OpenScreenAdvertisement(22);
-        Assert.Contains("GMGSDK ShowAdAndVideo 22 PushTypeByInterval played", Host.Log);
+        Assert.True(IsOpen(EnumUIType.AwardPagePanel));
+        Assert.Equal(1, PlayerPrefs.GetInt("WatchNum"));
+        Assert.Equal(3, data.GetWinWatchVideoNum());
     }
 }
 

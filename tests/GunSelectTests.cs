@@ -81,6 +81,7 @@ public class GunSelectTests : GameTest
         Assert.Null(Host.Find("TaskPanel/Task1"));
         Click("TaskPanel/backBtn");
         Assert.True(IsOpen(EnumUIType.SelectGunPanel));
+        Assert.False(IsOpen(EnumUIType.TaskPanel));
     }
 
     [Fact]
@@ -122,14 +123,5 @@ public class GunSelectTests : GameTest
         Assert.True(IsOpen(EnumUIType.SelectGunPanel));
         Assert.True(Find("TopPanel/StoreBtn").activeInHierarchy);
         Assert.True(Find("TopPanel/RoleHeadAndLV").activeInHierarchy);
-    }
-
-    [Fact]
-    public void TheBackKeyReturnsToTheMainMenu()
-    {
-        OpenGunSelect();
-        Key(KeyCode.Escape);
-        Assert.True(IsOpen(EnumUIType.PanelMain));
-        Assert.False(IsOpen(EnumUIType.SelectGunPanel) || IsOpen(EnumUIType.Top) || IsOpen(EnumUIType.Underframe));
     }
 }

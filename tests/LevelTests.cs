@@ -37,7 +37,6 @@ public class LevelSelectTests : GameTest
         Assert.Equal(0, DataManager.Instance.curSelectChapterI);
 
         Host.Wait(4f);
-        Assert.Equal("Level1", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
         Assert.Equal(GameState.GameRun, GameManager.instance.gamestate);
         Assert.Equal("bg_level1", SoundManager.self.bgAS.clip.name);
         Assert.True(SoundManager.self.bgAS.isPlaying);

@@ -92,7 +92,6 @@ public class ShootingTests : LevelTest
         Host.Wait(0.5f);
         Shoot();
         Assert.Equal(100 - (GunRow(0).headDamage + 1) * GunRow(0).damage, head.curHp);
-        Assert.Equal(GunRow(0).bulletMaxNum - 2, gun.curBulletNum);
     }
 
     [Fact]

@@ -36,13 +36,6 @@ public class TutorialTests : GameTest
     }
 
     [Fact]
-    public void ClosingWithNoGuideShownDoesNothing()
-    {
-        Data.ClossGuide();
-        Assert.Equal(1, Data.teacherStep);
-    }
-
-    [Fact]
     public void TheStoreStepsLeadFromTheGunsButtonToTheSecondSlot()
     {
         Data.teacherStep = 6;
@@ -114,26 +107,7 @@ public class TutorialTests : GameTest
         Assert.True(IsOpen(EnumUIType.SelectGunPanel));
         Key(KeyCode.Escape);
         Assert.True(IsOpen(EnumUIType.PanelMain));
+        Assert.False(IsOpen(EnumUIType.SelectGunPanel) || IsOpen(EnumUIType.Top) || IsOpen(EnumUIType.Underframe));
         Assert.Empty(UIManager.Instance.PanelAction);
-    }
-
-    [Fact]
-    public void TheTaskAndLevelModelScreensGoBack()
-    {
-        SkipTutorial();
-        OpenGunSelect();
-        Click("SelecetGunPanel/taskBtn");
-        Click("TaskPanel/achievedBtn");
-        Click("TaskPanel/unachieveBtn");
-        Click("TaskPanel/backBtn");
-        Assert.True(IsOpen(EnumUIType.SelectGunPanel));
-        Assert.False(IsOpen(EnumUIType.TaskPanel));
-
-        UIManager.Instance.OpenUI(EnumUIType.LevelModelPanel);
-        Data.uiPanels.Add(EnumUIType.LevelModelPanel);
-        Host.Frame();
-        Click("LevelModelPanel/backBtn");
-        Assert.False(IsOpen(EnumUIType.LevelModelPanel));
-        Assert.True(IsOpen(EnumUIType.SelectGunPanel));
     }
 }

@@ -129,18 +129,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get; internal set; }
-    }
-
     /// <summary>A load happens at the end of the frame: the old scene's objects go, the new scene's are built.</summary>
     public static class SceneManager
     {
-        static Scene active;
-        internal static void Reset() { active = new Scene { name = "" }; }
-
-        public static Scene GetActiveScene() { return active; }
         public static void LoadScene(string name) { LoadSceneAsync(name); }
         public static AsyncOperation LoadSceneAsync(string name)
         {
@@ -156,7 +147,6 @@ namespace UnityEngine.SceneManagement
             Host.pendingScene = null;
             Host.pendingLoad = null;
             Host.ClearScene();
-            active = new Scene { name = name };
             if (Host.Scenes.TryGetValue(name, out Action build)) build();
             op.isDone = true;
         }

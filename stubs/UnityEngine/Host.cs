@@ -43,7 +43,6 @@ namespace UnityEngine
             pendingScene = null; pendingLoad = null; QuitRequested = false;
             Time.Reset(); Input.Reset(); PlayerPrefs.Load();
             Random.InitState(1);
-            SceneManager.Reset();
             Resources.cache.Clear();
             foreach (Assembly a in reload) StaticReset.Run(a);
         }
@@ -83,7 +82,7 @@ namespace UnityEngine
         public static bool Click(GameObject go)
         {
             if (!go || !go.activeInHierarchy) return false;
-            var data = new PointerEventData { position = new Vector2(480, 270), pressPosition = new Vector2(480, 270) };
+            var data = new PointerEventData { position = new Vector2(480, 270) };
             Bubble<IPointerDownHandler>(go, h => h.OnPointerDown(data));
             Bubble<IPointerUpHandler>(go, h => h.OnPointerUp(data));
             Bubble<IPointerClickHandler>(go, h => h.OnPointerClick(data));
@@ -96,12 +95,11 @@ namespace UnityEngine
         {
             if (!go || !go.activeInHierarchy) return false;
             var start = new Vector2(480, 270);
-            var data = new PointerEventData { position = start, pressPosition = start };
+            var data = new PointerEventData { position = start };
             Bubble<IInitializePotentialDragHandler>(go, h => h.OnInitializePotentialDrag(data));
             for (int i = 1; i <= 10; i++)
             {
                 Vector2 next = start + new Vector2(dx, dy) * (i / 10f);
-                data.delta = next - data.position;
                 data.position = next;
                 Bubble<IDragHandler>(go, h => h.OnDrag(data));
                 Frame();

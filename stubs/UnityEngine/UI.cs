@@ -76,8 +76,6 @@ namespace UnityEngine.EventSystems
     public class PointerEventData
     {
         public Vector2 position;
-        public Vector2 pressPosition;
-        public Vector2 delta;
     }
 }
 
