@@ -74,6 +74,14 @@ public abstract class LevelTest : GameTest
         enemy.SpawnInit(new EnemyClass { enemyLevel = level, isAttackPlayer = true });
         return enemy;
     }
+
+    /// <summary>How many copies of a pop-up that the game panel spawns are shown.</summary>
+    protected static int Shown(GameObject template)
+    {
+        int count = 0;
+        while (Host.Find(template.name + "(Clone)", count) != null) count++;
+        return count;
+    }
 }
 
 public class ShootingTests : LevelTest
@@ -130,14 +138,33 @@ public class ShootingTests : LevelTest
         Shoot();
         Assert.True(byHead.isWillDead);
         Assert.Equal(1, DataManager.Instance.HeadKillNum);
+        Assert.Equal(1, Shown(panel.headKillImg));
+        Assert.Equal(1, Shown(panel.nomoreKill));
+        Host.Wait(0.5f);
+        Assert.Equal(0, Shown(panel.headKillImg) + Shown(panel.nomoreKill));
+        Assert.True(panel.headKillObj.activeSelf);
 
         Object.Destroy(byHead.gameObject);
+        Host.Frame();
+        Enemy second = Spawn<SmallEnemy>("Zombie", new Vector3(0, 0, 10));
+        second.curHp = 1;
+        Shoot();
+        Assert.Equal(2, DataManager.Instance.HeadKillNum);
+        Host.Wait(0.8f);
+        Assert.True(panel.headKillObj.activeSelf);
+        Host.Wait(0.4f);
+        Assert.False(panel.headKillObj.activeSelf);
+
+        Object.Destroy(second.gameObject);
         Host.Frame();
         Enemy byBody = Spawn<SmallEnemy>("Zombie", new Vector3(0, 0.5f, 10));
         byBody.curHp = 1;
         Host.Wait(0.5f);
         Shoot();
         Assert.Equal(1, DataManager.Instance.nomoreKillNum);
+        Assert.Equal(1, Shown(panel.nomoreKill));
+        Host.Wait(0.5f);
+        Assert.Equal(0, Shown(panel.nomoreKill));
     }
 
     [Fact]
@@ -237,8 +264,10 @@ public class GunTests : LevelTest
         Finish<AnimatorGunShowOver>();
         Finish<AnimatorGunShowPre>();
         Assert.Equal(12, gun.curGunI);
+        Host.Wait(2f);
+        Assert.Equal(1, Shown(panel.skillTime));
 
-        Host.Wait(5.5f);
+        Host.Wait(3.5f);
         Finish<AnimatorGunShowOver>();
         Assert.Equal(0, gun.curGunI);
         Assert.False(panel.gatlinSkill.activeSelf);
@@ -327,6 +356,9 @@ public class PlayerTests : LevelTest
         player.ReceiveAttack(new AttackParam { damage = 1 });
         Assert.Equal(player.HP - 1, player.curHp);
         Assert.False(panel.bloodList[(int)player.HP - 1].activeSelf);
+        Assert.Equal(1, Shown(panel.roleHurt));
+        Host.Wait(0.6f);
+        Assert.Equal(0, Shown(panel.roleHurt));
 
         player.ReceiveAttack(new AttackParam { damage = player.HP });
         Assert.True(player.isDead);
