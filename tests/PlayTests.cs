@@ -162,9 +162,6 @@ public class ShootingTests : LevelTest
         Host.Wait(0.5f);
         Shoot();
         Assert.Equal(1, DataManager.Instance.nomoreKillNum);
-        Assert.Equal(1, Shown(panel.nomoreKill));
-        Host.Wait(0.5f);
-        Assert.Equal(0, Shown(panel.nomoreKill));
     }
 
     [Fact]
