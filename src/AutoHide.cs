@@ -16,7 +16,7 @@ public class AutoHide : MonoBehaviour
         curLife = life;
         if (this.gameObject.GetComponent<UnityEngine.UI.Image>() != null)
         {
-            this.gameObject.GetComponent<UnityEngine.UI.Image>().color=new Color(255,255,255,255);
+            this.gameObject.GetComponent<UnityEngine.UI.Image>().color=new Color(1,1,1,1);
         }
     }
 
@@ -50,6 +50,7 @@ public class AutoHide : MonoBehaviour
                     this.gameObject.transform.DOLocalMoveY(moveY, destroyTime);
                 }
                 StartCoroutine(WaitForTime());
+                curLife = float.MaxValue;
             }
         }
     }

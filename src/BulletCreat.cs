@@ -71,7 +71,7 @@ public class BulletCreat : MonoBehaviour
             List<RaycastHit> hitList = new List<RaycastHit>();
             for (int j = 0; j < hits.Length; j++)
             {
-                if (!isHaveSameName(hitList, hits[j].transform.name))
+                if (!isHaveSameName(hitList, hits[j].transform))
                 {
                     hitList.Add(hits[j]);
                 }
@@ -291,11 +291,11 @@ public class BulletCreat : MonoBehaviour
         }
     }
 
-    bool isHaveSameName(List<RaycastHit> list, string name)
+    bool isHaveSameName(List<RaycastHit> list, Transform tf)
     {
         for (int i = 0; i < list.Count; i++)
         {
-            if (list[i].transform.name == name)
+            if (list[i].transform == tf)
             {
                 return true;
             }

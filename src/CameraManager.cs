@@ -52,6 +52,7 @@ public class CameraManager : MonoBehaviour
     public void SetCameraRotate(Vector3 endPos, float tm)
     {
         cameraTf.DOKill();
+        isDoMove = false;
         isRotating = true;
         cameraTf.DOLocalRotate(endPos, tm).OnComplete(() =>
         {
@@ -125,6 +126,7 @@ public class CameraManager : MonoBehaviour
     public void SetPlayerDeadCamera(bool isDead)
     {
         cameraTf.DOKill();
+        isDoMove = false;
         if (isDead)
         {
             DeadBeforeV3 = cameraTf.localEulerAngles;

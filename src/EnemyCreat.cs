@@ -130,6 +130,7 @@ public class EnemyCreat : MonoBehaviour
             {
                 CurWaveI++;
                 CurBiontCreatI = 0;
+                isCreatingBoss = false;
 
                 if (CurWaveI < EnemyWaves.Length)
                 {

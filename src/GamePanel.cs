@@ -311,6 +311,7 @@ public class GamePanel : MonoBehaviour
         if (isCanGatlinSkill && CameraManager.instance.playerGun.curGunStateType == GunState.Idle)
         {
             isCanGatlinSkill = false;
+            isCanSwitchGun = false;
             ChangeBullit.SetActive(false);
             shadow.SetActive(true); 
             SetGatlinSkillTime();

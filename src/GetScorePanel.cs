@@ -29,7 +29,7 @@ public class GetScorePanel : MonoBehaviour
     }
     public void CreatKillScore()
     {
-        getScorePanel = Instantiate(getScorePanelPer);
+        getScorePanel = Instantiate(getScorePanelPer, transform);
         getScorePanel.SetActive(false);
         getScorePanel.transform.localPosition = new Vector3(-700, 138, 0);
         getScorePanel.transform.localScale = new Vector3(1, 1, 1);

@@ -156,6 +156,7 @@ public class LostPanel : MonoBehaviour
 
     public void OnClickExitSure()
     {
+        isclick = false;
         TimeScale.SetPause(false);
         LevelManager.instance.isGameOver = true;
         GameManager.instance.gamestate = GameState.Failed;

@@ -64,7 +64,7 @@ public class PathBase : MonoBehaviour
         curMoveSpeed = value;
         if (curTween != null)
         {
-            curTween.timeScale = speed;
+            curTween.timeScale *= speed;
         }
     }
 

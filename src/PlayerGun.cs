@@ -217,7 +217,7 @@ public class PlayerGun : MonoBehaviour
 				}
 				break;
 			case GunState.ShowOver:
-				if (curGunStateType != GunState.Idle)
+				if (curGunStateType != GunState.Idle && curGunStateType != GunState.RefreshBullet)
 				{
 					return false;
 				}

@@ -99,7 +99,7 @@ public class ShowSkillEffect : MonoBehaviour
         }
 
         RaycastHit hit;
-        if (spawns[index].isOnGround && Physics.Raycast(roleBase.transform.position, -Vector3.up, out hit, 100f, ConstData.GroundLayerMask))
+        if (spawns[index].isOnGround && Physics.Raycast(tempV3, -Vector3.up, out hit, 100f, ConstData.GroundLayerMask))
         {
             tempV3 = hit.point;
         }
@@ -127,6 +127,7 @@ public class ShowSkillEffect : MonoBehaviour
         }
         else
         {
+            target = Player.instance;
             return target.curTransform.position;
         }
     }

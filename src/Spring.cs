@@ -61,17 +61,17 @@ public class Spring : MonoBehaviour
 
     public void SetPlayerMove(RoleBase roleBase)
     {
-
+        float speed = moveSpeed;
         if(roleBase as BossEnemy != null)
         {
             BossEnemy boss = roleBase as BossEnemy;
             if (boss.isVoilent)
             {
-                moveSpeed *= boss.violentSpeedAdd;
+                speed *= boss.violentSpeedAdd;
             }
         }
 
-        roleBase.moveTween = springPath.SetPathMove(roleBase.curTransform, moveSpeed, roleBase.curStayPathPoint);
+        roleBase.moveTween = springPath.SetPathMove(roleBase.curTransform, speed, roleBase.curStayPathPoint);
         roleBase.PathPoints(springPath.pathPoints);
     }
 

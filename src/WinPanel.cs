@@ -34,7 +34,8 @@ public class WinPanel : MonoBehaviour {
 	public int openStarNum;
 	public GameObject top;
 	/// <summary>
-	/// Gate for every button: false on enable, set true by WaitForClick after two seconds.
+	/// Gate for every button: false on enable and once the panel is left, set true by WaitForClick
+	/// after two seconds.
 	/// </summary>
 	public bool isclick;
 	public int score;
@@ -186,6 +187,7 @@ public class WinPanel : MonoBehaviour {
 	/// </summary>
 	public void OnClickExitSure()
 	{
+		isclick = false;
 		TimeScale.SetPause(false);
 		LevelManager.instance.isGameOver = true;
 		GameManager.instance.gamestate = GameState.Failed;

@@ -1,5 +1,7 @@
+using DG.Tweening;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -110,8 +112,6 @@ public class ShootingTests : LevelTest
         Enemy first = Spawn<SmallEnemy>("Zombie", new Vector3(0, 0.5f, 10));
         Enemy second = Spawn<SmallEnemy>("Zombie", new Vector3(0, 0.5f, 13));
         Enemy third = Spawn<SmallEnemy>("Zombie", new Vector3(0, 0.5f, 16));
-        second.name = "Zombie2";
-        third.name = "Zombie3";
         Shoot();
         Assert.Equal(100 - GunRow(3).damage, first.curHp);
         Assert.Equal(100 - GunRow(3).damage, second.curHp);
@@ -162,6 +162,22 @@ public class ShootingTests : LevelTest
         Host.Wait(0.5f);
         Shoot();
         Assert.Equal(1, DataManager.Instance.nomoreKillNum);
+    }
+
+    [Fact]
+    public void AFadingPopUpFadesOnceFromOpaqueAndHides()
+    {
+        var popUp = new GameObject("popUp");
+        Image image = popUp.AddComponent<Image>();
+        AutoHide hide = popUp.AddComponent<AutoHide>();
+        hide.life = 0.1f;
+        hide.isHide = true;
+        hide.destroyTime = 0.6f;
+        Host.Wait(0.4f);
+        Assert.InRange(image.color.a, 0.01f, 0.99f);
+        Assert.Equal(1, image.DOKill());
+        Host.Wait(0.5f);
+        Assert.False(popUp.activeSelf);
     }
 
     [Fact]
@@ -236,7 +252,7 @@ public class GunTests : LevelTest
     }
 
     [Fact]
-    public void GunsSwitchOnlyFromIdle()
+    public void GunsSwitchOnlyFromIdleOrReloading()
     {
         DataManager.Instance._savePlayers.selectGunIs[1] = 4;
         BuildLevel();
@@ -246,9 +262,18 @@ public class GunTests : LevelTest
         Assert.Equal(4, gun.curGunProperty.gunData.id);
 
         Finish<AnimatorGunShowPre>();
+        gun.curBulletNum = 0;
+        Click("GamePanel/ChangeBullit");
+        Assert.Equal(GunState.RefreshBullet, gun.curGunStateType);
+        Click("GamePanel/ChangeGun");
+        Assert.Equal(GunState.ShowOver, gun.curGunStateType);
+        Finish<AnimatorGunShowOver>();
+        Assert.Equal(0, gun.curGunProperty.gunData.id);
+
+        Finish<AnimatorGunShowPre>();
         gun.curGunStateType = GunState.Shoot;
         Click("GamePanel/ChangeGun");
-        Assert.Equal(4, gun.curGunI);
+        Assert.Equal(0, gun.curGunI);
         Assert.Equal(GunState.Shoot, gun.curGunStateType);
     }
 
@@ -256,11 +281,15 @@ public class GunTests : LevelTest
     public void TheGatlingSkillSwapsToTheGatlingForItsTime()
     {
         DataManager.Instance.SetRoleLV(3);
+        DataManager.Instance._savePlayers.selectGunIs[1] = 4;
         BuildLevel();
         Click("GamePanel/gatlinSkill");
         Finish<AnimatorGunShowOver>();
         Finish<AnimatorGunShowPre>();
         Assert.Equal(12, gun.curGunI);
+        Click("GamePanel/ChangeGun");
+        Assert.Equal(12, gun.curGunI);
+        Assert.Equal(GunState.Idle, gun.curGunStateType);
         Host.Wait(2f);
         Assert.Equal(1, Shown(panel.skillTime));
 
@@ -311,6 +340,45 @@ public class EnemyTests : LevelTest
     }
 
     [Fact]
+    public void EachWaveWithABossSpawnsItsBoss()
+    {
+        BuildLevel();
+        GameManager.instance.maxEnemyCount = 5;
+        var go = new GameObject("EnemyCreat");
+        go.SetActive(false);
+        EnemyCreat spawner = go.AddComponent<EnemyCreat>();
+        spawner.EnemyWaves = Enumerable.Range(0, 2).Select(i => new Wave { creatDelayTm = 0, Enemys = new EnemyClass[0], BossEnemys = new[] {
+            new BossClass { Obj = Resources.Load<GameObject>("Prefab/Enemy/Boss"), CreatPos = Child(go.transform, "boss" + i), enemyLevel = 1, firstWaveDelay = 1 } } }).ToArray();
+        go.SetActive(true);
+
+        Host.Wait(3f);
+        Assert.Equal(2, Host.Roots().Count(root => root.GetComponent<Boss0>() != null));
+    }
+
+    [Fact]
+    public void AViolentBossHurriesAlongASpringWithoutSpeedingUpTheNextRole()
+    {
+        BuildLevel(4);
+        var path = new GameObject("path").AddComponent<PathBase>();
+        path.pathPointTFs = new[] { Child(path.transform, "p0"), Child(path.transform, "p1") };
+        path.pathPointTFs[1].position = new Vector3(0, 0, 100);
+        Spring spring = Child(path.pathPointTFs[0], "spring").gameObject.AddComponent<SpringEnemy>();
+        spring.moveSpeed = 2;
+        BossEnemy boss = Spawn<Boss0>("Boss", Vector3.zero);
+        boss.isVoilent = true;
+        boss.violentSpeedAdd = 2;
+        boss.curStayPathPoint = 0;
+        spring.SetPlayerMove(boss);
+        spring.SetPlayerMove(boss);
+        Enemy zombie = Spawn<SmallEnemy>("Zombie", Vector3.zero);
+        zombie.curStayPathPoint = 0;
+        spring.SetPlayerMove(zombie);
+        Host.Wait(1f);
+        Assert.Equal(4f, boss.transform.position.z, 0);
+        Assert.Equal(2f, zombie.transform.position.z, 0);
+    }
+
+    [Fact]
     public void ANearEnemyAttacksAfterTheCoolDownAndHurtsThePlayer()
     {
         BuildLevel();
@@ -357,12 +425,15 @@ public class PlayerTests : LevelTest
         Host.Wait(0.6f);
         Assert.Equal(0, Shown(panel.roleHurt));
 
+        player.ReceiveAttack(new AttackParam { damage = 1 });
+        Host.Frames(3);
         player.ReceiveAttack(new AttackParam { damage = player.HP });
         Assert.True(player.isDead);
         Assert.Equal(GameState.Failed, GameManager.instance.gamestate);
         Host.Wait(1.2f);
         Assert.Equal(45f, CameraManager.instance.cameraTf.localEulerAngles.z, 1);
         Assert.True(IsOpen(EnumUIType.RelivePanel));
+        Assert.False(CameraManager.instance.isShake);
     }
 
     [Fact]
