@@ -82,12 +82,12 @@ public class GoldLackPagePanel : MonoBehaviour
                  time = System.DateTime.Now;
                      string lastWatchTime = time.Ticks.ToString();
                      DataManager.Instance.SetLastWatchTime(lastWatchTime);
+                     //在主页上的次数
+                     DataManager.Instance.curWatchVideoInUnderfram++;
+                     DataManager.Instance.SetWatchNum(DataManager.Instance.curWatchVideoInUnderfram);
+                     DataManager.Instance.GetWatchNum();
                  }
              });
-            //在主页上的次数
-            DataManager.Instance.curWatchVideoInUnderfram++;
-            DataManager.Instance.SetWatchNum(DataManager.Instance.curWatchVideoInUnderfram);
-            DataManager.Instance.GetWatchNum();
 
         }
     }

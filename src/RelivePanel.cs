@@ -153,12 +153,11 @@ public class RelivePanel : MonoBehaviour {
                     string time2 = temp1.ToString();
                     DataManager.Instance.SetLastWatchTimeInRelive(time2);
                     GamePanel.instance.ShowRoleInit();
-
+                    DataManager.Instance.curReliveVideoShowCntConfig++;
+                    DataManager.Instance.SetReliveWatchVideoNum(DataManager.Instance.curReliveVideoShowCntConfig);
+                    DataManager.Instance.GetReliveWatchVideoNum();
                 }
             });
-            DataManager.Instance.curReliveVideoShowCntConfig++;
-            DataManager.Instance.SetReliveWatchVideoNum(DataManager.Instance.curReliveVideoShowCntConfig);
-            DataManager.Instance.GetReliveWatchVideoNum();
         } 
     }
 

@@ -87,7 +87,7 @@ public class TurntablePanel : MonoBehaviour {
         {
             Singleton<UIManager>.mInstance.CloseUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
 
-            DataManager.Instance.uiPanels.Remove(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
+            DataManager.Instance.uiPanels.RemoveAt(DataManager.Instance.uiPanels.Count - 1);
 
             Singleton<UIManager>.mInstance.OpenUI(DataManager.Instance.uiPanels[DataManager.Instance.uiPanels.Count - 1]);
 
@@ -154,13 +154,12 @@ public class TurntablePanel : MonoBehaviour {
                         long ticks = time.Ticks;
                         string timeString = ticks.ToString();
                         DataManager.Instance.SetLastWatchTimeInTurntable(timeString);
+                        DataManager.Instance.curTurntableVideoShowCntConfig++;
+                        DataManager.Instance.SetWatchVideoNumInTurntable(DataManager.Instance.curTurntableVideoShowCntConfig);
+                        DataManager.Instance.GetWatchVideoNumInTurntable();
                     }
 
                 });
-
-                DataManager.Instance.curTurntableVideoShowCntConfig++;
-                DataManager.Instance.SetWatchVideoNumInTurntable(DataManager.Instance.curTurntableVideoShowCntConfig);
-                DataManager.Instance.GetWatchVideoNumInTurntable();
             }
         }
     }

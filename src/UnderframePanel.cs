@@ -133,6 +133,9 @@ public class UnderframePanel : MonoBehaviour
                     long ticks = time.Ticks;
                     string timeString = ticks.ToString();
                     DataManager.Instance.SetLastWatchTime(timeString);
+                    DataManager.Instance.curWatchVideoInUnderfram++;
+                    DataManager.Instance.SetWatchNum(DataManager.Instance.curWatchVideoInUnderfram);
+                    DataManager.Instance.GetWatchNum();
                 }
                 else
                 {
@@ -144,10 +147,6 @@ public class UnderframePanel : MonoBehaviour
                 }
 
             });
-
-            DataManager.Instance.curWatchVideoInUnderfram++;
-            DataManager.Instance.SetWatchNum(DataManager.Instance.curWatchVideoInUnderfram);
-            DataManager.Instance.GetWatchNum();
         }
     }
 

@@ -1,7 +1,7 @@
 /*
  * Gives gold or diamonds for watching a video ad, at most five of each within a day window.
- * WatchVideo counts the press, stores its time in PlayerPrefs and shows the ad. The SDK callback
- * then either fills DataManager and opens the award panel, or shows the cooldown text. Every
+ * WatchVideo stores the press time in PlayerPrefs and shows the ad. The SDK callback then either
+ * counts the video, fills DataManager and opens the award panel, or shows the cooldown text. Every
  * frame, Update resets a kind's counter once more than 24 hours have passed since its last press,
  * and raises shadow1 or shadow2 once that count passes 4.
  */
@@ -26,9 +26,12 @@ public class WatchVideoGetGift : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Resets both counts, timestamps and shadow flags every time the component starts, so the
-        // cap begins from zero at that point.
-        ClearData();
+        // Writes the starting counts, timestamps and shadow flags on the first start only; later
+        // starts keep the day's counts, which JudgeTimeSurpassOneDay resets after 24 hours.
+        if (!PlayerPrefs.HasKey("DiamondTime"))
+        {
+            ClearData();
+        }
         if (PlayerPrefs.GetInt("DiamondShadow") == 1)
         {
             shadow1.SetActive(true);
@@ -80,15 +83,13 @@ public class WatchVideoGetGift : MonoBehaviour {
                 }
                 else
                 {
-                    // The press is counted and saved before the ad plays, so a failed or skipped
-                    // ad still uses one of the five.
-                    diamondNum++;
-                    PlayerPrefs.SetInt("WatchVideoAwardDiamond", diamondNum);
-
                     GMGSDK.ShowAdAndVideo(-9, (result, adType, code, cdTime) =>
                     {
                         if (result)
                         {
+                            // Only a watched ad uses one of the five.
+                            diamondNum++;
+                            PlayerPrefs.SetInt("WatchVideoAwardDiamond", diamondNum);
                             DataManager.Instance.awardtype = (AwardType)AwardType.WatchVideoGetDiamond;
                             DataManager.Instance.gunsp = 0;
                             // The amount comes from the shop table entry for video diamonds.
@@ -125,13 +126,12 @@ public class WatchVideoGetGift : MonoBehaviour {
                 }
                 else
                 {
-                    goldNum++;
-                    PlayerPrefs.SetInt("WatchVideoAwardGold", goldNum);
-
                     GMGSDK.ShowAdAndVideo(-9, (result, adType, code, cdTime) =>
                     {
                         if (result)
                         {
+                            goldNum++;
+                            PlayerPrefs.SetInt("WatchVideoAwardGold", goldNum);
                             DataManager.Instance.awardtype = (AwardType)AwardType.WatchVideoGetGold;
                             DataManager.Instance.gunsp = 3;
                             DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.ShopVideoJinBi);
@@ -163,11 +163,12 @@ public class WatchVideoGetGift : MonoBehaviour {
         time = System.DateTime.Now;
         long signTimeNum = time.Ticks;
         string signTimeNumDown = signTimeNum.ToString();
-        // Both time keys must hold parseable numbers, which ClearData provides in Start; after its
-        // "0" values, every frame resets both counters until a video is pressed.
+        // Both time keys must hold parseable numbers, which ClearData provides in the first Start;
+        // after its "0" values, every frame resets both counters until a video is pressed.
         if (signTimeNum - long.Parse(PlayerPrefs.GetString("DiamondTime")) > 864000000000)
         {
             PlayerPrefs.SetInt("WatchVideoAwardDiamond", 0);
+            diamondNum = 0;
             shadow1.SetActive(false);
             PlayerPrefs.SetInt("DiamondShadow", 0);
         }
@@ -175,6 +176,7 @@ public class WatchVideoGetGift : MonoBehaviour {
         if (signTimeNum - long.Parse(PlayerPrefs.GetString("GoldTime")) > 864000000000)
         {
             PlayerPrefs.SetInt("WatchVideoAwardGold", 0);
+            goldNum = 0;
             shadow2.SetActive(false);
             PlayerPrefs.SetInt("GoleShadow", 0);
         }

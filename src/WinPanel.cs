@@ -372,8 +372,7 @@ public class WinPanel : MonoBehaviour {
 	/// <summary>
 	/// The daily check uses the saved last-watch time, which long.Parse reads and which throws if
 	/// the saved string is not a number. Past the daily limit a text panel shows for three seconds.
-	/// Otherwise the ad is requested, and the watch count is raised and saved right away, before
-	/// the ad result arrives.
+	/// Otherwise the ad is requested, and a watched ad raises and saves the watch count.
 	/// </summary>
 	public void SetWatchVideo() {
 		Debug.Log ("1");
@@ -400,6 +399,9 @@ public class WinPanel : MonoBehaviour {
 					long ticks = time.Ticks;
 					string str = ticks.ToString ();
 					DataManager.Instance.SetLastWatchTimeInWin (str);
+					DataManager.Instance.curWinVideoShowCntConfig++;
+					DataManager.Instance.SetWinWatchVideoNum (DataManager.Instance.curWinVideoShowCntConfig);
+					DataManager.Instance.GetWinWatchVideoNum ();
 				} else {
 					if (adType == PushType.Vedio && cdTime > 0) {                // 显示游戏 - 视频广告 - 间隔时间相关操作
 						textMess.text =("Watch too dense video, please try again in" + cdTime+" seconds ");
@@ -407,9 +409,6 @@ public class WinPanel : MonoBehaviour {
 					}
 				}
 			});
-			DataManager.Instance.curWinVideoShowCntConfig++;
-		    DataManager.Instance.SetWinWatchVideoNum (DataManager.Instance.curWinVideoShowCntConfig);
-			DataManager.Instance.GetWinWatchVideoNum ();
 		}
 	}
 

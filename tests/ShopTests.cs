@@ -49,6 +49,12 @@ public class ShopTests : GameTest
         }
         Assert.Equal(2000 + 5 * 500, Data.GetGoldNum());
         Assert.True(UIManager.Instance.GetUIObject(EnumUIType.GoldAndDiamondShopPanel).GetComponent<WatchVideoGetGift>().shadow2.activeSelf);
+
+        Click("GoldAndDiamondShopPanel/backBtn");
+        Click("TopPanel/goldBtn");
+        Assert.True(UIManager.Instance.GetUIObject(EnumUIType.GoldAndDiamondShopPanel).GetComponent<WatchVideoGetGift>().shadow2.activeSelf);
+        Click("GoldAndDiamondShopPanel/goldPage/videoGoldBtn");
+        Assert.Equal(2000 + 5 * 500, Data.GetGoldNum());
     }
 
     [Fact]

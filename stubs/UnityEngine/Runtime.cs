@@ -224,6 +224,7 @@ namespace UnityEngine
         public static float GetFloat(string key, float d) { return values.TryGetValue(key, out object v) && v is float f ? f : d; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string d) { return values.TryGetValue(key, out object v) && v is string s ? s : d; }
+        public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); dirty = true; }
         public static void Save() { Flush(); }
     }
