@@ -147,7 +147,7 @@ public class ConfigData : MonoBehaviour
             if (!tem.ContainsKey(list[i].id))
             {
                 var dic = new Dictionary<int, StageProduce_Data>();
-                dic.Add(list[i].level, list[i]);
+                dic.Add(list[i].stars, list[i]);
                 tem.Add(list[i].id, dic);
             }
             else
@@ -191,6 +191,7 @@ public class ConfigData : MonoBehaviour
             {
                 Dictionary<string, string> diction = new Dictionary<string, string>();
                 string[] currentLine = lineArray[i].Replace("\r", string.Empty).Replace("\n", string.Empty).Replace(" ", string.Empty).Split(',');
+                if (currentLine[0] == string.Empty) continue;
                 for(int j =1; j < keyLines.Length;j++)
                 {
                     diction.Add(keyLines[j], currentLine[j]);

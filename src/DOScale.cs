@@ -8,4 +8,10 @@ public class DOScale : MonoBehaviour
     {
         this.transform.DOScale(new Vector3(1.15f, 1.15f, 1.15f), 1.0f).SetLoops(-1, LoopType.Yoyo);
     }
+
+    void OnDisable()
+    {
+        this.transform.DOKill();
+        this.transform.localScale = Vector3.one;
+    }
 }

@@ -20,9 +20,9 @@ public class LocalizationManager
         foreach (string str in strs)
         {
             if (string.IsNullOrEmpty(str)) continue;
-            string[] item = str.Split('=');
+            string[] item = str.Split(new char[] { '=' }, 2);
             if (item.Length < 2) continue;
-            dic.Add(item[0], item[1]);
+            dic[item[0]] = item[1];
         }
     }
 

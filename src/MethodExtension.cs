@@ -18,8 +18,8 @@ public static class MethodExtension
     public static string GetSubString(this string str, string value)
     {
         string result = string.Empty;
-        // Skips exactly one character past the match start. For example, "a/b/c" with "/" gives
-        // "c", while "a::b" with "::" gives ":b". With no match, str comes back unchanged.
+        // Skips the whole separator. For example, "a/b/c" with "/" gives "c", and "a::b" with "::"
+        // gives "b". With no match, str comes back unchanged.
         int index = str.LastIndexOf(value) ;
         if (index < 0)
         {
@@ -27,7 +27,7 @@ public static class MethodExtension
         }
         else
         {
-            result = str.Substring(index + 1);
+            result = str.Substring(index + value.Length);
         }
         return result;
     }

@@ -70,7 +70,7 @@ public class PanelLoading : MonoBehaviour {
         yield return new WaitForEndOfFrame();
         AsyncOperation SceneAsyncOperation = new AsyncOperation();
         SceneAsyncOperation = SceneManager.LoadSceneAsync(sceneStr);//要跳转的场景
-        while (SceneAsyncOperation.isDone)
+        while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;
             while (DisplayProgress < ToProgress)
@@ -81,6 +81,7 @@ public class PanelLoading : MonoBehaviour {
                 progressNum.text = ((int)(progressImg.fillAmount * 100)).ToString() + "%";
                 yield return null;
             }
+            yield return null;
         }
         ToProgress = 1;
         while (DisplayProgress < ToProgress)

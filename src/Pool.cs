@@ -156,7 +156,7 @@ public class Pool : MonoBehaviour {
                 if (targets[i].spawnObjs[j] != null)    // is exist
                 {
                     // Disable spawns ， Sleep -> with awakening into world
-                    if (targets[i].spawnObjs[j].activeInHierarchy)
+                    if (targets[i].spawnObjs[j].activeSelf)
                     {
                         targets[i].spawnObjs[j].SetActive(false);
                     }
@@ -296,9 +296,7 @@ public class Pool : MonoBehaviour {
             {
                 if (spawnObjs[curI] != null)   // is there missing
                 {
-                    // activeInHierarchy is also false for a copy under an inactive parent, so such
-                    // a copy counts as free even when it is itself active.
-                    if (!spawnObjs[curI].activeInHierarchy)    // is spawn sleep
+                    if (!spawnObjs[curI].activeSelf)    // is spawn sleep
                     {
                         curI++;  // spawn is used(awaken) seeks to continue
                         return spawnObjs[curI - 1];
@@ -322,7 +320,7 @@ public class Pool : MonoBehaviour {
                 }
                 if (spawnObjs[curI] != null)   // is there missing
                 {
-                    if (!spawnObjs[curI].activeInHierarchy)    // is spawn sleep
+                    if (!spawnObjs[curI].activeSelf)    // is spawn sleep
                     {
                         curI++;  // spawn is used(awaken) seeks to continue
                         return spawnObjs[curI - 1];

@@ -67,9 +67,9 @@ public static class ReadXML <T> where T : class
 			eleName = f.Name;
 			// Attributes without a matching field are ignored, and fields without an attribute
 			// keep their constructor value. For example, an attribute value "5" on an int field
-			// becomes 5 through Convert.ChangeType.
+			// becomes 5 through Convert.ChangeType; "2.5" is read as 2.5 on every locale.
 			if (xml.Attribute(eleName) != null)   // 判断
-				f.SetValue(target, System.Convert.ChangeType(xml.Attribute(eleName).Value, f.FieldType));
+				f.SetValue(target, System.Convert.ChangeType(xml.Attribute(eleName).Value, f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 	
 		}
 	

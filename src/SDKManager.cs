@@ -8,6 +8,7 @@ public class SDKManager : MonoBehaviour {
     void Awake()
     {
         instance = this;
+        callback = (result, adType, code, cdTime) => PrintLog(adType + " " + result + " " + code + " " + cdTime);
         DontDestroyOnLoad(this);
         GMGSDK.Init(new SDKCallbackImpl());
         GMGSDK.SendStartGameLog();

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -28,6 +29,7 @@ public class DataFileTests : GameTest
         Directory.CreateDirectory(dir);
         File.WriteAllText(Path.Combine(dir, "Guns.xml"), "<r><row id=\"3\" headDamage=\"2.5\" colour=\"red\" /></r>");
         string old = Host.ResourcesPath;
+        CultureInfo culture = CultureInfo.CurrentCulture;
         Host.ResourcesPath = dir;
         try
         {
@@ -35,9 +37,13 @@ public class DataFileTests : GameTest
             Assert.Equal(3, row.id);
             Assert.Equal(2.5f, row.headDamage);
             Assert.Null(row.name);
+
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Equal(2.5f, ReadXML<Gun_Data>.ReadElements("Guns").Single().headDamage);
         }
         finally
         {
+            CultureInfo.CurrentCulture = culture;
             Host.ResourcesPath = old;
             Directory.Delete(dir, true);
         }
