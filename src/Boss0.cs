@@ -180,7 +180,7 @@ public class Boss0 : BossEnemy
 
     private void SetDeadType(AttackParam ap)
     {
-        if (ap.gunI == 11)
+        if (ap.gunI == (int)GunType.Grenade)
         {
             ChangerEnemyState(EnemyState.Destroy);
         }

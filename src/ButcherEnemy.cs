@@ -39,7 +39,7 @@ public class ButcherEnemy : NormalEnemy
 
     private void SetDeadType(AttackParam ap)
     {
-        if (ap.gunI == 4 || ap.gunI == 5 || ap.gunI == 9 || ap.gunI == 10)
+        if (ap.gunI == (int)GunType.TwoGun || ap.gunI == (int)GunType.CaptureGun || ap.gunI == (int)GunType.KnifeGun || ap.gunI == (int)GunType.SmallGrenade)
         {
             curDeadI = 0;
             ChangerEnemyState(EnemyState.Dead);
@@ -53,7 +53,7 @@ public class ButcherEnemy : NormalEnemy
 
     private void CheckHurtType(AttackParam ap)
     {
-        if (ap.gunI == 4 || ap.gunI == 5 || ap.gunI == 9)
+        if (ap.gunI == (int)GunType.TwoGun || ap.gunI == (int)GunType.CaptureGun || ap.gunI == (int)GunType.KnifeGun)
         {
             if (ap.hitCnt >= 3)
             {
@@ -66,7 +66,7 @@ public class ButcherEnemy : NormalEnemy
                 tempHurtType = HurtType.HurtType0;
             }
         }
-        else if (ap.gunI == 10)
+        else if (ap.gunI == (int)GunType.SmallGrenade)
         {
             hurtIntervalTm = 1;
             tempHurtType = HurtType.HurtType2;

@@ -134,7 +134,7 @@ public class Enemy : RoleBase
         if (monsterType == EnemyType.OilEnemy && state == EnemyState.Idle && GetComponent<OilEnemy>().curOilBox != null && GetComponent<OilEnemy>().curOilBox.isDead == false)
         {
             curState = EnemyState.OilEnemyIdle;
-            animator.SetInteger(StateI, 10);
+            animator.SetInteger(StateI, (int)EnemyState.OilEnemyIdle);
             return;
         }
 

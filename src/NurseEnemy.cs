@@ -38,12 +38,12 @@ public class NurseEnemy : NormalEnemy
 
     private void SetDeadType(AttackParam ap)
     {
-        if (ap.gunI == 4 || ap.gunI == 5 || ap.gunI == 9 || ap.gunI == 10)
+        if (ap.gunI == (int)GunType.TwoGun || ap.gunI == (int)GunType.CaptureGun || ap.gunI == (int)GunType.KnifeGun || ap.gunI == (int)GunType.SmallGrenade)
         {
             curDeadI = 1;
             ChangerEnemyState(EnemyState.Dead);
         }
-        else if (ap.gunI == 11)
+        else if (ap.gunI == (int)GunType.Grenade)
         {
             ChangerEnemyState(EnemyState.Destroy);
         }
@@ -56,7 +56,7 @@ public class NurseEnemy : NormalEnemy
 
     private void CheckHurtType(AttackParam ap)
     {
-        if (ap.gunI == 4 || ap.gunI == 5 || ap.gunI == 9)
+        if (ap.gunI == (int)GunType.TwoGun || ap.gunI == (int)GunType.CaptureGun || ap.gunI == (int)GunType.KnifeGun)
         {
             if (ap.hitCnt >= 3)
             {
@@ -77,7 +77,7 @@ public class NurseEnemy : NormalEnemy
                 tempHurtType = HurtType.HurtType0;
             }
         }
-        else if (ap.gunI == 10)
+        else if (ap.gunI == (int)GunType.SmallGrenade)
         {
             hurtIntervalTm = 0;
             if (ap.isHeadShoot)

@@ -61,7 +61,7 @@ public class OilBox : MonoBehaviour
             {
                 if (!GetComponentInParent<Enemy>().isDead)
                 {
-                    ap.damage = 2147483647;
+                    ap.damage = int.MaxValue;
                     ap.isHeadShoot = false;
                     ap.hitPoint = Vector3.zero;
                     GetComponentInParent<Enemy>().ReceiveAttack(ap);
@@ -86,7 +86,7 @@ public class OilBox : MonoBehaviour
 
         for (int i = 0; i < LevelManager.instance.LevelEnemys.Count; i++)
         {
-            ap.damage = 2147483647;
+            ap.damage = int.MaxValue;
             ap.isHeadShoot = false;
             ap.hitPoint = Vector3.zero;
             if (LevelManager.instance.LevelEnemys[i].isDead == false && Vector3.Distance(LevelManager.instance.LevelEnemys[i].curTransform.position, MyTF.position) <= damageRadius)

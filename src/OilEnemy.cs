@@ -47,12 +47,12 @@ public class OilEnemy : NormalEnemy
 
     private void SetDeadType(AttackParam ap)
     {
-        if (ap.gunI == 4 || ap.gunI == 5 || ap.gunI == 9 || ap.gunI == 10)
+        if (ap.gunI == (int)GunType.TwoGun || ap.gunI == (int)GunType.CaptureGun || ap.gunI == (int)GunType.KnifeGun || ap.gunI == (int)GunType.SmallGrenade)
         {
             curDeadI = UnityEngine.Random.Range(4, 7);
             ChangerEnemyState(EnemyState.Dead);
         }
-        else if (ap.gunI == 11)
+        else if (ap.gunI == (int)GunType.Grenade)
         {
             ChangerEnemyState(EnemyState.Destroy);
         }
@@ -65,7 +65,7 @@ public class OilEnemy : NormalEnemy
 
     private void CheckHurtType(AttackParam ap)
     {
-        if (ap.gunI == 4 || ap.gunI == 5 || ap.gunI == 9)
+        if (ap.gunI == (int)GunType.TwoGun || ap.gunI == (int)GunType.CaptureGun || ap.gunI == (int)GunType.KnifeGun)
         {
             //如果连击大于两下 不随机
             if (ap.hitCnt >= 3)
@@ -87,7 +87,7 @@ public class OilEnemy : NormalEnemy
                 tempHurtType = HurtType.HurtType0;
             }
         }
-        else if (ap.gunI == 10)
+        else if (ap.gunI == (int)GunType.SmallGrenade)
         {
             hurtIntervalTm = 0;
             if (ap.isHeadShoot)
@@ -101,7 +101,7 @@ public class OilEnemy : NormalEnemy
         }
         else
         {
-            if (ap.gunI == 0 || ap.gunI == 1 || ap.gunI == 3 || ap.gunI == 7 || ap.gunI == 8)//喷火器,,三棱刃,辣椒水,弓箭,燃烧瓶
+            if (ap.gunI == (int)GunType.Sword || ap.gunI == (int)GunType.Shotgun || ap.gunI == (int)GunType.AK47 || ap.gunI == (int)GunType.Sickle || ap.gunI == (int)GunType.Sicker)//喷火器,,三棱刃,辣椒水,弓箭,燃烧瓶
             {
                 hurtIntervalTm = 1;
                 tempHurtType = HurtType.HurtType0;
