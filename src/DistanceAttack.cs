@@ -61,9 +61,8 @@ public class DistanceAttack : MonoBehaviour
 
             AttackParam attP = new AttackParam();
             attP.damage = ConfigData.Instance().enemyConfigdata[(int)enemy.curMonsterId][enemy.level].atk;
-            if (enemy as BossEnemy != null)
+            if (enemy is BossEnemy boss)
             {
-                BossEnemy boss = enemy as BossEnemy;
                 if (boss.isVoilent)
                 {
                     attP.damage *= boss.violentDamageAdd;

@@ -159,7 +159,7 @@ public class Enemy : RoleBase
             case EnemyState.Dead:
                 if (Vector3.Angle(curTransform.position - Player.instance.curTransform.position, curTransform.forward) < 90)
                 {
-                    curTransform.LookAt(Player.instance.curTransform); ;
+                    curTransform.LookAt(Player.instance.curTransform);
                 }
                 animator.SetInteger("DeadI", curDeadI);
                 SetEnemyDeadStop();

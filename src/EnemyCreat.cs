@@ -232,9 +232,9 @@ public class EnemyCreat : MonoBehaviour
 
     void StartSpawnEnemy()
     {
-		Tool.SetCoroutine(this, new Action (() => {  //开始生成
+		Tool.SetCoroutine(this, () => {  //开始生成
 			isModeStart = true;
-		}),  FirstEnemyCreatTm + EnemyWaves[0].creatDelayTm, false);
+		},  FirstEnemyCreatTm + EnemyWaves[0].creatDelayTm, false);
 		LastBiontOfWave = null;
     }
 
@@ -251,9 +251,7 @@ public class EnemyCreat : MonoBehaviour
     }
     Vector3 GetSpawnPoint(EnemyClass enemyClass)
     {
-        Vector3 spawnPoint = Vector3.zero;
-        spawnPoint = enemyClass.CreatPos.position;
-        return spawnPoint;
+        return enemyClass.CreatPos.position;
     }
 
 

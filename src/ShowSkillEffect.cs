@@ -88,22 +88,22 @@ public class ShowSkillEffect : MonoBehaviour
 
     void SetSpawn(Spawn[] spawns, int index)
     {
-        Vector3 tempV3;
+        Vector3 spawnPos;
         if (spawns[index].startPoint == CreatPoint.Self)
         {
-            tempV3 = roleBase.transform.position;
+            spawnPos = roleBase.transform.position;
         }
         else
         {
-            tempV3 = getTargetPosition();
+            spawnPos = getTargetPosition();
         }
 
         RaycastHit hit;
-        if (spawns[index].isOnGround && Physics.Raycast(tempV3, -Vector3.up, out hit, 100f, ConstData.GroundLayerMask))
+        if (spawns[index].isOnGround && Physics.Raycast(spawnPos, -Vector3.up, out hit, 100f, ConstData.GroundLayerMask))
         {
-            tempV3 = hit.point;
+            spawnPos = hit.point;
         }
-        tempV3 = tempV3 + roleBase.transform.TransformDirection(spawns[index].addPointLocalV3 * thisTF.lossyScale.x);
+        spawnPos = spawnPos + roleBase.transform.TransformDirection(spawns[index].addPointLocalV3 * thisTF.lossyScale.x);
 
         for (int i = 0; i < spawns[index].EffectNeedShows.Length; i++)
         {
@@ -114,14 +114,14 @@ public class ShowSkillEffect : MonoBehaviour
             }
             else
             {
-                GameObject _obj = ResourcePool.Instance.Spawn(spawns[index].EffectNeedShows[i].Obj, tempV3, spawns[index].isChangeRotate ? Quaternion.Euler(roleBase.transform.eulerAngles) : Quaternion.identity).gameObject;             
+                ResourcePool.Instance.Spawn(spawns[index].EffectNeedShows[i].Obj, spawnPos, spawns[index].isChangeRotate ? Quaternion.Euler(roleBase.transform.eulerAngles) : Quaternion.identity);             
             }
         }    
     }
 
     Vector3 getTargetPosition()
     {
-        if ((roleBase.GetComponent<Player>() != null))
+        if (roleBase.GetComponent<Player>() != null)
         {
             return Vector3.zero;
         }

@@ -62,9 +62,8 @@ public class Spring : MonoBehaviour
     public void SetPlayerMove(RoleBase roleBase)
     {
         float speed = moveSpeed;
-        if(roleBase as BossEnemy != null)
+        if(roleBase is BossEnemy boss)
         {
-            BossEnemy boss = roleBase as BossEnemy;
             if (boss.isVoilent)
             {
                 speed *= boss.violentSpeedAdd;
