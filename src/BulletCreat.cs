@@ -71,7 +71,7 @@ public class BulletCreat : MonoBehaviour
             List<RaycastHit> hitList = new List<RaycastHit>();
             for (int j = 0; j < hits.Length; j++)
             {
-                if (!isHaveSameName(hitList, hits[j].transform))
+                if (!isHaveSameTransform(hitList, hits[j].transform))
                 {
                     hitList.Add(hits[j]);
                 }
@@ -115,7 +115,7 @@ public class BulletCreat : MonoBehaviour
     {
         for (int i = 0; i < hits.Length; i++)
         {
-            bool tag = false;
+            bool isSwapped = false;
             for (int j = hits.Length - 2; j >= i; j--)
             {
                 if (Vector3.Distance(hits[j + 1].point, Player.instance.curTransform.position) < Vector3.Distance(hits[j].point, Player.instance.curTransform.position))
@@ -123,10 +123,10 @@ public class BulletCreat : MonoBehaviour
                     RaycastHit temp = hits[j + 1];
                     hits[j + 1] = hits[j];
                     hits[j] = temp;
-                    tag = true;
+                    isSwapped = true;
                 }
             }
-            if (!tag)
+            if (!isSwapped)
             {
                 break;
             }
@@ -291,7 +291,7 @@ public class BulletCreat : MonoBehaviour
         }
     }
 
-    bool isHaveSameName(List<RaycastHit> list, Transform tf)
+    bool isHaveSameTransform(List<RaycastHit> list, Transform tf)
     {
         for (int i = 0; i < list.Count; i++)
         {
