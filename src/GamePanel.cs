@@ -169,7 +169,7 @@ public class GamePanel : MonoBehaviour
             for (int i = 0; i < LevelManager.instance.LevelEnemys.Count; i++)
             {
                 AttackParam ap = new AttackParam();
-                ap.damage = 2147483647;
+                ap.damage = int.MaxValue;
                 ap.isHeadShoot = true;
                 ap.hitPoint = Vector3.zero;
                 LevelManager.instance.LevelEnemys[i].ReceiveAttack(ap);
@@ -347,14 +347,13 @@ public class GamePanel : MonoBehaviour
     {
         string str = num.ToString();
         char[] charNum = str.ToCharArray();
-        int strLength = str.Length;
         for (int i = 0; i < charNum.Length; i++)
         {
             int nownum = charNum[i] - 48;
-            GameObject num1 = GameManager.instance.UIPool.SetSpawn(skillTime, gatlinSkillTran.position, Quaternion.identity);
-            num1.transform.SetParent(gatlinSkillTran);
-            num1.transform.localScale = new Vector3(1, 1, 1);
-            num1.GetComponent<Image>().sprite = sprites[nownum];
+            GameObject digit = GameManager.instance.UIPool.SetSpawn(skillTime, gatlinSkillTran.position, Quaternion.identity);
+            digit.transform.SetParent(gatlinSkillTran);
+            digit.transform.localScale = new Vector3(1, 1, 1);
+            digit.GetComponent<Image>().sprite = sprites[nownum];
         }
     }
     public void CureSkill()
@@ -366,18 +365,18 @@ public class GamePanel : MonoBehaviour
             cureSkill.SetActive(false);
         }
     }
-    private int i;
+    private int selectGunIndex;
     public void SwitchGun()
     {
         DataManager.Instance.ClossGuide();
         if (isCanSwitchGun && DataManager.Instance._savePlayers.selectGunIs[1]>=0)
         {
-            i++;
-            if (i > 1)
+            selectGunIndex++;
+            if (selectGunIndex > 1)
             {
-                i = 0;
+                selectGunIndex = 0;
             }
-            gunI = DataManager.Instance._savePlayers.selectGunIs[i];
+            gunI = DataManager.Instance._savePlayers.selectGunIs[selectGunIndex];
             CameraManager.instance.playerGun.StartSwitch(gunI);
         }
         
@@ -436,14 +435,13 @@ public class GamePanel : MonoBehaviour
     {
         string str = num.ToString();
         char[] charNum = str.ToCharArray();
-        int strLength = str.Length;
         for (int i = 0; i < charNum.Length; i++)
         {
             int nownum = charNum[i] - 48;
-            GameObject num1 = GameManager.instance.UIPool.SetSpawn(bullteNum, bulletNumTran.position, Quaternion.identity);
-            num1.transform.SetParent(bulletNumTran);
-            num1.transform.localScale = new Vector3(1, 1, 1);
-            num1.GetComponent<Image>().sprite = sprites [nownum];
+            GameObject digit = GameManager.instance.UIPool.SetSpawn(bullteNum, bulletNumTran.position, Quaternion.identity);
+            digit.transform.SetParent(bulletNumTran);
+            digit.transform.localScale = new Vector3(1, 1, 1);
+            digit.GetComponent<Image>().sprite = sprites [nownum];
         }
     }
     public void OnClickButtonUp()
@@ -539,8 +537,7 @@ public class GamePanel : MonoBehaviour
     }
     public void CreatNomoreKill(int score)
     {
-        GameObject obj1 = CreatThing(nomoreKill, nomoreKillStartVet, new Vector3(1, 1, 1), true, score);
-        scoreList.Add(obj1);
+        scoreList.Add(CreatThing(nomoreKill, nomoreKillStartVet, new Vector3(1, 1, 1), true, score));
     }
     public List<GameObject> bloodList;
     public List<GameObject> boomBloodList;
@@ -597,15 +594,14 @@ public class GamePanel : MonoBehaviour
     {
         string str = num.ToString();
         char[] charNum = str.ToCharArray();
-        int strLength = str.Length;
         for (int i = 0; i < charNum.Length; i++)
         {
             int nownum = charNum[i] - 48;
-            GameObject num1 = GameManager.instance.UIPool.SetSpawn(numberObj, new Vector3(0,0,0), Quaternion.identity,tran);
-            num1.transform.localPosition = new Vector3(posX + 15 * i * dou,0,0);
-            num1.transform.localScale = new Vector3(1,1,1);
-            num1.GetComponent<Image>().sprite = sprites[nownum];
-            num1.GetComponent<Image>().SetNativeSize();
+            GameObject digit = GameManager.instance.UIPool.SetSpawn(numberObj, new Vector3(0,0,0), Quaternion.identity,tran);
+            digit.transform.localPosition = new Vector3(posX + 15 * i * dou,0,0);
+            digit.transform.localScale = new Vector3(1,1,1);
+            digit.GetComponent<Image>().sprite = sprites[nownum];
+            digit.GetComponent<Image>().SetNativeSize();
         }
     }
     public Transform bossBlood;

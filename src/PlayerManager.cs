@@ -23,7 +23,7 @@ public class PlayerManager : MonoBehaviour
     {
         Singleton<UIManager>.mInstance.CloseUI(EnumUIType.PanelLoading);
         Singleton<UIManager>.mInstance.OpenUI(EnumUIType.GamePanel);
-        GameObject go = Instantiate(playerPre,getCreatPos().position,getCreatPos().rotation) as GameObject;
+        Instantiate(playerPre,getCreatPos().position,getCreatPos().rotation);
     }
 
     private Transform getCreatPos()

@@ -149,9 +149,7 @@ public class RelivePanel : MonoBehaviour {
 
                     //记录观看时间并继续游戏
                     time = System.DateTime.Now;
-                    long temp1 = time.Ticks;
-                    string time2 = temp1.ToString();
-                    DataManager.Instance.SetLastWatchTimeInRelive(time2);
+                    DataManager.Instance.SetLastWatchTimeInRelive(time.Ticks.ToString());
                     GamePanel.instance.ShowRoleInit();
                     DataManager.Instance.curReliveVideoShowCntConfig++;
                     DataManager.Instance.SetReliveWatchVideoNum(DataManager.Instance.curReliveVideoShowCntConfig);

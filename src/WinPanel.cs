@@ -396,9 +396,7 @@ public class WinPanel : MonoBehaviour {
 					DataManager.Instance.SetGoleNum(DataManager.Instance.GetGoldNum() + 2 * awardNumber);
 					goldAward.text = awardNumber * 4 + string.Empty;
 					time = System.DateTime.Now;
-					long ticks = time.Ticks;
-					string str = ticks.ToString ();
-					DataManager.Instance.SetLastWatchTimeInWin (str);
+					DataManager.Instance.SetLastWatchTimeInWin (time.Ticks.ToString ());
 					DataManager.Instance.curWinVideoShowCntConfig++;
 					DataManager.Instance.SetWinWatchVideoNum (DataManager.Instance.curWinVideoShowCntConfig);
 					DataManager.Instance.GetWinWatchVideoNum ();
