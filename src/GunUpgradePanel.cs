@@ -111,7 +111,7 @@ public class GunUpgradePanel : MonoBehaviour {
 
             var config = ConfigData.Instance().gunConfigData[gunId][level];
             gunNameImg.sprite = guns[m].gunName;
-            if (gunId == 4 || gunId == 5 || gunId == 9) {
+            if (gunId == (int)GunType.TwoGun || gunId == (int)GunType.CaptureGun || gunId == (int)GunType.KnifeGun) {
                 gunDemage.text = config.damage + "*" + config.bulletMaxNum;
             } else {
                 gunDemage.text = config.damage.ToString();

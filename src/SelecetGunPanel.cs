@@ -50,7 +50,7 @@ public class SelecetGunPanel : MonoBehaviour
         nowSignTime = currentTime.Ticks.ToString();
         lastSignTime = PlayerPrefs.GetString("FirstSignTime", "0");
         lastSignTimeNum = long.Parse(lastSignTime);
-        mistiming = (nowSignTimeNum - lastSignTimeNum) / 864000000000;//计算时间间隔
+        mistiming = (nowSignTimeNum - lastSignTimeNum) / System.TimeSpan.TicksPerDay;//计算时间间隔
         if (mistiming >= 1)
         {
             DataManager.Instance.isShowSevenSign = 0;

@@ -38,7 +38,7 @@ public class SignInEvent : MonoBehaviour {
         nowSignTime = nowTime.Ticks.ToString();
         lastSignTime = PlayerPrefs.GetString("FirstSignTime", "0");
         lastSignTimeNum = long.Parse(lastSignTime);
-        mistiming = (nowSignTimeNum - lastSignTimeNum)/ 864000000000;
+        mistiming = (nowSignTimeNum - lastSignTimeNum)/ System.TimeSpan.TicksPerDay;
         
         if(mistiming >= 1)
         {

@@ -185,9 +185,8 @@ public class TurntableEvent : MonoBehaviour
         //距离上次签到的差值
         mistiming = signTimeNum - lastAwardTimeNum;
 
-        // 864,000,000,000 ticks is 24 hours; once more time than that has passed since the last
-        // free spin, the free spin is available.
-        if (mistiming > 864000000000)
+        // Once more than a day has passed since the last free spin, the free spin is available.
+        if (mistiming > System.TimeSpan.TicksPerDay)
         {
             residueTime.text = "PLAY";
             awardCount.text = "X1";
@@ -196,9 +195,9 @@ public class TurntableEvent : MonoBehaviour
         {
             // The remaining ticks are split into hours, minutes and seconds, with no zero padding.
             // Example: 80,000 seconds elapsed leave 6,400 seconds, shown as 1:46:40.
-            hour = (864000000000 - mistiming) / (36000000000);
-            minute = ((864000000000 - mistiming) % (36000000000)) / (600000000);
-            second = (((864000000000 - mistiming) % 36000000000)) %(600000000) / 10000000;
+            hour = (System.TimeSpan.TicksPerDay - mistiming) / System.TimeSpan.TicksPerHour;
+            minute = (System.TimeSpan.TicksPerDay - mistiming) % System.TimeSpan.TicksPerHour / System.TimeSpan.TicksPerMinute;
+            second = (System.TimeSpan.TicksPerDay - mistiming) % System.TimeSpan.TicksPerHour % System.TimeSpan.TicksPerMinute / System.TimeSpan.TicksPerSecond;
             residueTime.text = "" + hour + ":" + minute + ":" + second;
             awardCount.text = "X0";
         }
@@ -425,7 +424,7 @@ public class TurntableEvent : MonoBehaviour
         lastAwardTimeNum = long.Parse(lastAwardTimeDown);
 
         mistiming = signTimeNum - lastAwardTimeNum;
-        if (mistiming > 864000000000)
+        if (mistiming > System.TimeSpan.TicksPerDay)
         {
             // The new time is stored before the spin starts, so the countdown restarts
             // immediately.

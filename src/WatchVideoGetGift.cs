@@ -165,7 +165,7 @@ public class WatchVideoGetGift : MonoBehaviour {
         string signTimeNumDown = signTimeNum.ToString();
         // Both time keys must hold parseable numbers, which ClearData provides in the first Start;
         // after its "0" values, every frame resets both counters until a video is pressed.
-        if (signTimeNum - long.Parse(PlayerPrefs.GetString("DiamondTime")) > 864000000000)
+        if (signTimeNum - long.Parse(PlayerPrefs.GetString("DiamondTime")) > TimeSpan.TicksPerDay)
         {
             PlayerPrefs.SetInt("WatchVideoAwardDiamond", 0);
             diamondNum = 0;
@@ -173,7 +173,7 @@ public class WatchVideoGetGift : MonoBehaviour {
             PlayerPrefs.SetInt("DiamondShadow", 0);
         }
 
-        if (signTimeNum - long.Parse(PlayerPrefs.GetString("GoldTime")) > 864000000000)
+        if (signTimeNum - long.Parse(PlayerPrefs.GetString("GoldTime")) > TimeSpan.TicksPerDay)
         {
             PlayerPrefs.SetInt("WatchVideoAwardGold", 0);
             goldNum = 0;
