@@ -57,8 +57,6 @@ public class GoldAndDiamondShopPanel : MonoBehaviour
     }
     private void OnButtonClick(GameObject go, object _args, params object[] _params)
     {
-        int type = new int();
-        type = (_params.Length == 0) ? 0 : (int)_params[0];
         if (go == backBtn.gameObject)
         {
             SetBack();

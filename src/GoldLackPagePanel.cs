@@ -80,8 +80,7 @@ public class GoldLackPagePanel : MonoBehaviour
                      DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
                  //观看时间的变化
                  time = System.DateTime.Now;
-                     string lastWatchTime = time.Ticks.ToString();
-                     DataManager.Instance.SetLastWatchTime(lastWatchTime);
+                     DataManager.Instance.SetLastWatchTime(time.Ticks.ToString());
                      //在主页上的次数
                      DataManager.Instance.curWatchVideoInUnderfram++;
                      DataManager.Instance.SetWatchNum(DataManager.Instance.curWatchVideoInUnderfram);

@@ -316,10 +316,10 @@ private void OnButtonClick(GameObject go, object _args, params object[] _params)
     {
         for(int i= 0; i < gunmaterials.Length; i++)
         {
-            gunmaterials[i].guns[0].isHave = PlayerPrefs.GetInt("gunmaterials" + i + "guns" + 0 + "ishave", 1)==1?true:false;
+            gunmaterials[i].guns[0].isHave = PlayerPrefs.GetInt("gunmaterials" + i + "guns" + 0 + "ishave", 1)==1;
             for (int j = 1; j < gunmaterials[i].guns.Length;j++)
             {
-                gunmaterials[i].guns[j].isHave = PlayerPrefs.GetInt("gunmaterials" + i + "guns" + j + "ishave")==1?true:false;
+                gunmaterials[i].guns[j].isHave = PlayerPrefs.GetInt("gunmaterials" + i + "guns" + j + "ishave")==1;
             }
         }
     }

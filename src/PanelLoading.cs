@@ -68,8 +68,7 @@ public class PanelLoading : MonoBehaviour {
         float DisplayProgress = 0f;
         float ToProgress = 0f;
         yield return new WaitForEndOfFrame();
-        AsyncOperation SceneAsyncOperation = new AsyncOperation();
-        SceneAsyncOperation = SceneManager.LoadSceneAsync(sceneStr);//要跳转的场景
+        AsyncOperation SceneAsyncOperation = SceneManager.LoadSceneAsync(sceneStr);//要跳转的场景
         while (!SceneAsyncOperation.isDone)
         {
             ToProgress = SceneAsyncOperation.progress;

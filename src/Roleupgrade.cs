@@ -69,14 +69,10 @@ public class Roleupgrade : MonoBehaviour
 
     public void OnClickMoveX(float coefficient)
     {
-        Vector2 v2 = Vector2.zero;
-        v2.x = coefficient;
-        role.Rotate(new Vector3(0, -v2.x, 0) * 0.5f, Space.World);
+        role.Rotate(new Vector3(0, -coefficient, 0) * 0.5f, Space.World);
     }
     public void OnClickMoveY(float coefficient)
     {
-        Vector2 v2 = Vector2.zero;
-        v2.y = coefficient;
         role.Rotate(new Vector3(0, 0, 0) * 0.5f, Space.World);
     }
     /// <summary>

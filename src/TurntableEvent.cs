@@ -157,7 +157,7 @@ public class TurntableEvent : MonoBehaviour
         // spin to 720 + 180 = 900 degrees.
         if (isStart && !spinning)
         {
-            pointer.transform.DOShakeRotation((float)3 * randomTime, new Vector3(0, 0, 15), 80, 80);
+            pointer.transform.DOShakeRotation(3f * randomTime, new Vector3(0, 0, 15), 80, 80);
             float angle = 360 * randomTime + itemNumber * anglePerItem;
             StartCoroutine(SpinTheWheel(3 * randomTime, angle));
         }
@@ -295,8 +295,8 @@ public class TurntableEvent : MonoBehaviour
                             // Besides marking gun 10 as owned, this writes the two PlayerPrefs
                             // flags whose keys combine 10 with 1 and with 2.
                             DataManager.Instance._savePlayers.haveGuns[10].isHave = true;
-                            PlayerPrefs.SetInt("gunmaterials" + 10.ToString() + "guns" + 1.ToString() + "ishave", 1);
-                            PlayerPrefs.SetInt("gunmaterials" + 10.ToString() + "guns" + 2.ToString() + "ishave", 1);
+                            PlayerPrefs.SetInt("gunmaterials" + 10 + "guns" + 1 + "ishave", 1);
+                            PlayerPrefs.SetInt("gunmaterials" + 10 + "guns" + 2 + "ishave", 1);
                             DataManager.Instance.gunSkin = gunSkin1;
                         }
                         UIManager.mInstance.OpenUI(EnumUIType.AwardPagePanel);
@@ -354,7 +354,7 @@ public class TurntableEvent : MonoBehaviour
             DataManager.Instance.lucky = true;
             isCanExit = false;
 
-            luckHour.transform.DOLocalMove(newLuckhourVet, (float)0.5);
+            luckHour.transform.DOLocalMove(newLuckhourVet, 0.5f);
             luckhourLight1.SetActive(false);
             luckhourLight2.SetActive(true);
             spinning = true;
@@ -496,7 +496,7 @@ public class TurntableEvent : MonoBehaviour
         luckhourLight1.SetActive(true);
         luckhourLight2.SetActive(false);
 
-        luckHour.transform.DOLocalMove(luckhourVet, (float)0.5);
+        luckHour.transform.DOLocalMove(luckhourVet, 0.5f);
     }
 
     /// <summary>

@@ -151,9 +151,7 @@ public class TurntablePanel : MonoBehaviour {
                         textMess.SetActive(true);
                         TurntableEvent.self.WatchVideoStartTurntable();
                         time = System.DateTime.Now;
-                        long ticks = time.Ticks;
-                        string timeString = ticks.ToString();
-                        DataManager.Instance.SetLastWatchTimeInTurntable(timeString);
+                        DataManager.Instance.SetLastWatchTimeInTurntable(time.Ticks.ToString());
                         DataManager.Instance.curTurntableVideoShowCntConfig++;
                         DataManager.Instance.SetWatchVideoNumInTurntable(DataManager.Instance.curTurntableVideoShowCntConfig);
                         DataManager.Instance.GetWatchVideoNumInTurntable();

@@ -130,9 +130,7 @@ public class UnderframePanel : MonoBehaviour
 
                     DataManager.Instance.uiPanels.Add(EnumUIType.AwardPagePanel);
                     time = System.DateTime.Now;
-                    long ticks = time.Ticks;
-                    string timeString = ticks.ToString();
-                    DataManager.Instance.SetLastWatchTime(timeString);
+                    DataManager.Instance.SetLastWatchTime(time.Ticks.ToString());
                     DataManager.Instance.curWatchVideoInUnderfram++;
                     DataManager.Instance.SetWatchNum(DataManager.Instance.curWatchVideoInUnderfram);
                     DataManager.Instance.GetWatchNum();

@@ -73,10 +73,7 @@ public class WatchVideoGetGift : MonoBehaviour {
                 // The time is written on every press, even past the cap, so the 24-hour reset
                 // counts from the latest press.
                 time = System.DateTime.Now;
-                long signTimeNum = time.Ticks;
-
-                string signTimeNumDiamond = signTimeNum.ToString();
-                PlayerPrefs.SetString("DiamondTime", signTimeNumDiamond);
+                PlayerPrefs.SetString("DiamondTime", time.Ticks.ToString());
 
                 if (diamondNum > 4)
                 {
@@ -90,7 +87,7 @@ public class WatchVideoGetGift : MonoBehaviour {
                             // Only a watched ad uses one of the five.
                             diamondNum++;
                             PlayerPrefs.SetInt("WatchVideoAwardDiamond", diamondNum);
-                            DataManager.Instance.awardtype = (AwardType)AwardType.WatchVideoGetDiamond;
+                            DataManager.Instance.awardtype = AwardType.WatchVideoGetDiamond;
                             DataManager.Instance.gunsp = 0;
                             // The amount comes from the shop table entry for video diamonds.
                             DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.ShopVideoZuanShi);
@@ -115,10 +112,7 @@ public class WatchVideoGetGift : MonoBehaviour {
                 goldNum = PlayerPrefs.GetInt("WatchVideoAwardGold");
 
                 time = System.DateTime.Now;
-                long signTimeNumGold = time.Ticks;
-
-                string signTimeNumDown = signTimeNumGold.ToString();
-                PlayerPrefs.SetString("GoldTime", signTimeNumDown);
+                PlayerPrefs.SetString("GoldTime", time.Ticks.ToString());
 
                 if (goldNum > 4)
                 {
@@ -132,7 +126,7 @@ public class WatchVideoGetGift : MonoBehaviour {
                         {
                             goldNum++;
                             PlayerPrefs.SetInt("WatchVideoAwardGold", goldNum);
-                            DataManager.Instance.awardtype = (AwardType)AwardType.WatchVideoGetGold;
+                            DataManager.Instance.awardtype = AwardType.WatchVideoGetGold;
                             DataManager.Instance.gunsp = 3;
                             DataManager.Instance.awardNum = DataManager.Instance.ReturnGetShopNum(ItemIdEnum.ShopVideoJinBi);
 
@@ -162,7 +156,6 @@ public class WatchVideoGetGift : MonoBehaviour {
         //获取当前时间，判断是否已经超出了一天
         time = System.DateTime.Now;
         long signTimeNum = time.Ticks;
-        string signTimeNumDown = signTimeNum.ToString();
         // Both time keys must hold parseable numbers, which ClearData provides in the first Start;
         // after its "0" values, every frame resets both counters until a video is pressed.
         if (signTimeNum - long.Parse(PlayerPrefs.GetString("DiamondTime")) > TimeSpan.TicksPerDay)
