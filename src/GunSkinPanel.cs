@@ -43,8 +43,8 @@ public class GunSkinPanel : MonoBehaviour
     void Start()
     {
         isClick = true;
-        SaveSkinDate();
-        SetSkinIsUse();
+        LoadSkinData();
+        SaveSkinData();
         EventTriggerListener.Get(backBtn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick);
         EventTriggerListener.Get(useBtn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick);
         EventTriggerListener.Get(leftBtn.gameObject).SetEventHandle(EnumTouchEventType.OnClick, OnButtonClick);
@@ -307,12 +307,12 @@ private void OnButtonClick(GameObject go, object _args, params object[] _params)
             gunmaterials[gunid].guns[gunIndex].isHave = true;
             buyBtn.gameObject.SetActive(false);
             useBtn.gameObject.SetActive(true);
-            SetSkinIsUse();
-            SaveSkinDate();
+            SaveSkinData();
+            LoadSkinData();
         }
     }
     //记载枪皮肤
-    public void SaveSkinDate()
+    public void LoadSkinData()
     {
         for(int i= 0; i < gunmaterials.Length; i++)
         {
@@ -323,7 +323,7 @@ private void OnButtonClick(GameObject go, object _args, params object[] _params)
             }
         }
     }
-    public void SetSkinIsUse()
+    public void SaveSkinData()
     {
         for (int i = 0; i < gunmaterials.Length; i++)
         {

@@ -199,9 +199,9 @@ public class SelecetGunPanel : MonoBehaviour
         }
         if (go == changeBtn.gameObject)//交换位置
         {
-            int gunState = DataManager.Instance._savePlayers.selectGunIs[0];
+            int firstGunId = DataManager.Instance._savePlayers.selectGunIs[0];
             DataManager.Instance._savePlayers.selectGunIs[0] = DataManager.Instance._savePlayers.selectGunIs[1];
-            DataManager.Instance._savePlayers.selectGunIs[1] = gunState;
+            DataManager.Instance._savePlayers.selectGunIs[1] = firstGunId;
             SetShowGun();
         }
         if (go == GunsBtn.gameObject)//打开枪库
