@@ -93,8 +93,6 @@ public class DataManager : MonoBehaviour
     public int curReliveVideoShowCntConfig;
     public int curWinVideoShowCntConfig;
 
-    private const long OneDayTicks = 864000000000;
-
     void Awake()
     {
         instance = this;
@@ -251,7 +249,7 @@ public class DataManager : MonoBehaviour
     /// </summary>
     public void JudgeTimeSurpassOneDayInWatchVideo(long lastWatchTime, int watchNum)
     {
-        if (System.DateTime.Now.Ticks - lastWatchTime <= OneDayTicks)
+        if (System.DateTime.Now.Ticks - lastWatchTime <= System.TimeSpan.TicksPerDay)
         {
             return;
         }

@@ -66,8 +66,6 @@ public class GoodManager:Singleton<GoodManager>
     {
         if (dicGoods.ContainsKey(key))
         {
-            BaseGood baseGood = dicGoods[key];
-            baseGood = null;
             dicGoods.Remove(key);
         }
     }

@@ -21,9 +21,7 @@ public class ItemManager
     /// <returns></returns>
     public int GetItem(ItemIdEnum itemId)
     {
-        int nums = PlayerPrefs.GetInt("Item" + (int)itemId, 0);
-
-        return nums;
+        return PlayerPrefs.GetInt("Item" + (int)itemId, 0);
     }
 
     /// <summary>

@@ -10,7 +10,7 @@ public class LocalizationManager
 
     private const string english = "English";
 
-    public const string language = ("English");
+    public const string language = "English";
 
     public LocalizationManager()
     {

@@ -19,7 +19,7 @@ public class LogWriter
 	public LogWriter ()
 	{
 		try {
-            _logWriter = new Action<string, E_LogLevel, bool>(Write);
+            _logWriter = Write;
         } catch (Exception ex) {
             Debug.LogError(ex.Message);
         }

@@ -77,7 +77,6 @@ public class ModuleManager:Singleton<ModuleManager>
             BaseModule module = dicModules[key];
             module.Release();
             dicModules.Remove(key);
-            module = null;
         }
     }
 

@@ -131,7 +131,7 @@ public class Pool : MonoBehaviour {
         }
         // No target matches this name, so the object is a plain instance without PoolSign, and
         // SetRecycleOrDestroy will destroy it instead of keeping it.
-        GameObject nullTargetObj = GameObject.Instantiate(obj, position, rotation) as GameObject;
+        GameObject nullTargetObj = GameObject.Instantiate(obj, position, rotation);
         if (parentTF != null)
         {
             nullTargetObj.transform.SetParent(parentTF, !isRectTransform);
@@ -222,7 +222,7 @@ public class Pool : MonoBehaviour {
         // add spawn objs
         public void SetAddObj(bool isRTF)
         {
-            GameObject nullObj = GameObject.Instantiate(Obj) as GameObject;
+            GameObject nullObj = GameObject.Instantiate(Obj);
             // When the prefab is active, PoolSign's Awake runs during AddComponent and records the
             // copy's initial scale before the copy is put to sleep.
             nullObj.AddComponent<PoolSign>().spawnParentTF = spawnParentTF; // back recycling mark
@@ -241,7 +241,7 @@ public class Pool : MonoBehaviour {
         {
             // Rebuilds a destroyed copy in its old slot, so the list keeps its length and curI
             // stays valid.
-            GameObject nullObj = GameObject.Instantiate(Obj) as GameObject;
+            GameObject nullObj = GameObject.Instantiate(Obj);
             nullObj.AddComponent<PoolSign>().spawnParentTF = spawnParentTF; // back recycling mark
             nullObj.name += SpawnObjsI.ToString();
 

@@ -170,7 +170,7 @@ public class ResourcePool : MonoBehaviour
         }
         else
         {
-            return ((GameObject)Instantiate(obj, pos, rot)).transform;
+            return Instantiate(obj, pos, rot).transform;
         }
 
     }
@@ -247,7 +247,7 @@ public class ResourcePool : MonoBehaviour
             {
                 Obj = Resources.Load("Prefab/" + ObjParentTF.name) as GameObject;
             }
-            TempObj = (GameObject)GameObject.Instantiate(Obj);
+            TempObj = GameObject.Instantiate(Obj);
             TempObj.name = TempObj.name + (SpawnObjs.Count); //保证每个物体唯一名
             SetParent(TempObj.transform, ObjParentTF, isRTF);
             SpawnObjs.Add(TempObj);
@@ -259,7 +259,7 @@ public class ResourcePool : MonoBehaviour
         {
             // Replaces a destroyed entry in place at the same index, so list positions stay
             // stable; the copy is returned inactive and GetSpawn activates it.
-            TempObj = (GameObject)GameObject.Instantiate(Obj);
+            TempObj = GameObject.Instantiate(Obj);
             TempObj.name = TempObj.name + (SpawnObjsI); //保证每个物体唯一名
             SetParent(TempObj.transform, ObjParentTF, isRTF);
             TempObj.SetActive(false);

@@ -16,9 +16,7 @@ public class SDKCallbackImpl : SDKCallback
 
     public string GetUserData()
     {
-        string _data = "100_1_5,101_1_3,102_1_1,103_0_0,104_0_0";
-
-        return _data;
+        return "100_1_5,101_1_3,102_1_1,103_0_0,104_0_0";
     }
 
 

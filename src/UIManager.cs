@@ -53,7 +53,7 @@ public class UIManager : Singleton<UIManager>
                 prefabName = uiType.ToString();
             }
             GameObject prefab = Resources.Load<GameObject>("UIPrefab/" + prefabName);
-            GameObject ui = (GameObject)UnityEngine.Object.Instantiate(prefab, uiRoot);
+            GameObject ui = UnityEngine.Object.Instantiate(prefab, uiRoot);
             ui.name = prefabName;
             openUIs[uiType] = ui;
             if (uiType == EnumUIType.GamePanel)
