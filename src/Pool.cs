@@ -222,17 +222,17 @@ public class Pool : MonoBehaviour {
         // add spawn objs
         public void SetAddObj(bool isRTF)
         {
-            GameObject nullObj = GameObject.Instantiate(Obj);
+            GameObject newObj = GameObject.Instantiate(Obj);
             // When the prefab is active, PoolSign's Awake runs during AddComponent and records the
             // copy's initial scale before the copy is put to sleep.
-            nullObj.AddComponent<PoolSign>().spawnParentTF = spawnParentTF; // back recycling mark
+            newObj.AddComponent<PoolSign>().spawnParentTF = spawnParentTF; // back recycling mark
             // Appends the index, so a prefab Bullet gives Bullet(Clone)3; copies differ in the
             // hierarchy and never match the prefab name in targetDic.
-            nullObj.name += spawnObjs.Count.ToString();
+            newObj.name += spawnObjs.Count.ToString();
 
-            nullObj.transform.SetParent(spawnParentTF, !isRTF);
-            nullObj.SetActive(false);   // sleep
-            spawnObjs.Add(nullObj); 
+            newObj.transform.SetParent(spawnParentTF, !isRTF);
+            newObj.SetActive(false);   // sleep
+            spawnObjs.Add(newObj); 
         }
 
         // fix target pack exist miss spawn to instantiate
@@ -241,13 +241,13 @@ public class Pool : MonoBehaviour {
         {
             // Rebuilds a destroyed copy in its old slot, so the list keeps its length and curI
             // stays valid.
-            GameObject nullObj = GameObject.Instantiate(Obj);
-            nullObj.AddComponent<PoolSign>().spawnParentTF = spawnParentTF; // back recycling mark
-            nullObj.name += SpawnObjsI.ToString();
+            GameObject newObj = GameObject.Instantiate(Obj);
+            newObj.AddComponent<PoolSign>().spawnParentTF = spawnParentTF; // back recycling mark
+            newObj.name += SpawnObjsI.ToString();
 
-            nullObj.transform.SetParent(spawnParentTF, !isRTF);
-            nullObj.SetActive(false);   // sleep
-            spawnObjs[SpawnObjsI] = nullObj;
+            newObj.transform.SetParent(spawnParentTF, !isRTF);
+            newObj.SetActive(false);   // sleep
+            spawnObjs[SpawnObjsI] = newObj;
             return spawnObjs[SpawnObjsI];
         }
 

@@ -274,23 +274,23 @@ public class ResourcePool : MonoBehaviour
         /// </summary>
         public Transform GetSpawn(Vector3 pos, Quaternion rot, Transform parentTF, bool isRTF)
         {
-            var go = GetHideTF(isRTF);
-            go.position = pos;
-            go.rotation = rot;
+            var spawnTF = GetHideTF(isRTF);
+            spawnTF.position = pos;
+            spawnTF.rotation = rot;
             if (parentTF == null)
             {
-                if (go.transform.parent != ObjParentTF)
+                if (spawnTF.transform.parent != ObjParentTF)
                 {
-                    SetParent(go, ObjParentTF, isRTF);
+                    SetParent(spawnTF, ObjParentTF, isRTF);
 
                 }
             }
             else
             {
-                SetParent(go, parentTF, isRTF);
+                SetParent(spawnTF, parentTF, isRTF);
             }
-            go.gameObject.SetActive(true);
-            return go;
+            spawnTF.gameObject.SetActive(true);
+            return spawnTF;
         }
 
         void SetParent(Transform selfTF, Transform parentTF, bool isRTF)

@@ -59,9 +59,9 @@ public class Version :Singleton<Version>{
                 OpenTop();
                 // On the store screen the top bar hides its own store button and its player
                 // head-and-level block, and the bottom bar is closed.
-                Transform t = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.Top).transform.Find("StoreBtn");
+                Transform storeBtn = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.Top).transform.Find("StoreBtn");
                 Transform HeadAndLv = Singleton<UIManager>.mInstance.GetUIObject(EnumUIType.Top).transform.Find("RoleHeadAndLV");
-                t.gameObject.SetActive(false);
+                storeBtn.gameObject.SetActive(false);
                 HeadAndLv.gameObject.SetActive(false);
                 Singleton<UIManager>.mInstance.CloseUI(EnumUIType.Underframe);
                 break;
