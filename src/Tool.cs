@@ -14,7 +14,7 @@ public static class Tool
     /// <summary>
     /// Degrees-to-radians factor (pi/180); dividing by it converts radians back to degrees.
     /// </summary>
-    static float angleToRadianConstant = 0.017453292f; //Mathf.Deg2Rad,Mathf.Rad2Deg
+    static float angleToRadianConstant = Mathf.Deg2Rad;
 
     /// <summary>获取两个对象的相连带对方半径之间的距离</summary>
     public static float GetDistanceDisBody(Vector3 targetV3, Vector3 selfV3, float targetBodyRadius, float selfBodyRadius)
