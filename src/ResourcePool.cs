@@ -279,7 +279,7 @@ public class ResourcePool : MonoBehaviour
             spawnTF.rotation = rot;
             if (parentTF == null)
             {
-                if (spawnTF.transform.parent != ObjParentTF)
+                if (spawnTF.parent != ObjParentTF)
                 {
                     SetParent(spawnTF, ObjParentTF, isRTF);
 
